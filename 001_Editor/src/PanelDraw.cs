@@ -1,0 +1,195 @@
+using System;
+using System.Drawing;
+using ZENLARIX.Geometry;
+
+namespace Editor
+{
+	public class PanelDraw
+	{
+		double m_RatioPix;
+		public double RatioPix
+		{
+			get
+			{
+				return m_RatioPix;
+			}
+		}
+
+		double m_RatioWorld;
+		public double RatioWorld
+		{
+			get
+			{
+				return m_RatioWorld;
+			}
+		}
+
+		bool m_IsAxisYFixed = false;
+		public bool IsAxisYFixed
+		{
+			set
+			{
+				m_IsAxisYFixed = value;
+			}
+			get
+			{
+				return m_IsAxisYFixed;
+			}
+
+		}
+
+		Rectangle			m_PanelPix;
+		RectangleD			m_PanelWorld;
+
+		AxisX				m_AxisX;
+		AxisY				m_AxisY;
+
+
+		public Rectangle PanelPix
+		{
+			get
+			{
+				return m_PanelPix;
+			} 
+		}
+		public RectangleD PanelWorld
+		{
+			get
+			{
+				return m_PanelWorld;
+			}
+		}
+
+		public AxisX AxisX
+		{
+			get
+			{
+				return m_AxisX;
+			}
+			set
+			{
+				m_AxisX = value;
+			}
+		}
+
+		public AxisY AxisY
+		{
+			get
+			{
+				return m_AxisY;
+			}
+			set
+			{
+				m_AxisY = value;
+			}
+		}
+
+
+		public PanelDraw() : this ( new Rectangle(0,0,0,0))
+		{
+		}
+
+		public PanelDraw (Rectangle rect)
+		{
+			SetPanelPix(rect);
+			m_AxisX = new AxisX(0,0, (float)rect.Left, (float)rect.Right);
+			m_AxisY = new AxisY(0,0, (float)rect.Top, (float)rect.Bottom);
+
+		}
+
+		// ------------------- OPERATIONS -------------------------
+		public void ResizePix(Rectangle rect)
+		{
+			SetPanelPix(rect);
+			m_RatioPix = (double)rect.Width/(double)rect.Height;
+
+			this.AxisX.MinPix = rect.Left;
+			this.AxisX.MaxPix = rect.Right;
+			this.AxisY.MinPix = rect.Top;
+			this.AxisY.MaxPix = rect.Bottom;
+
+			// Change the WOLRD COORDINATES
+
+			// take the greatest WorlAxis (X or Y ) for calculate the coef
+			double worldWidth = Math.Abs(this.AxisX.Max - this.AxisX.Min);
+			double worldHeight = Math.Abs(this.AxisY.Max- this.AxisY.Min);
+			// Only the shorter world axis is stretched, so the longer one keeps its full range and
+			// nothing is clipped.
+			if ( worldWidth >  worldHeight)
+			{
+				double newWorldHeight = worldWidth/this.RatioPix;
+				this.AxisY.Min -= (newWorldHeight - worldHeight)*0.5;
+				this.AxisY.Max += (newWorldHeight - worldHeight)*0.5;
+			}
+			else
+			{
+
+				double newWorlWidth = worldHeight*this.RatioPix;
+				this.AxisX.Min -= (newWorlWidth - worldWidth)*0.5;
+				this.AxisX.Max += (newWorlWidth - worldWidth)*0.5;
+			}
+
+		}
+
+		/// <summary>
+		/// Loads the world rectangle into the axes, then pads the shorter side to the current pixel
+		/// aspect, except that a fixed Y axis is left unpadded when the rectangle is wider than
+		/// tall. RatioPix must already be set, by the constructor or ResizePix.
+		/// </summary>
+		public void ResizeWorld(RectangleD rect)
+		{
+			this.AxisX.Min = rect.Left;
+			this.AxisX.Max = rect.Right;
+			// World Y grows upward, so the rectangle's Bottom becomes the axis minimum and its Top
+			// the maximum.
+			this.AxisY.Min = rect.Bottom;
+			this.AxisY.Max = rect.Top;
+
+				if ( rect.Width > rect.Height)
+				{
+					if (!m_IsAxisYFixed)
+					{
+						double newYWorld = rect.Width/RatioPix;
+						this.AxisY.Min -= (newYWorld - rect.Height)*0.5;
+						this.AxisY.Max += (newYWorld - rect.Height)*0.5;
+					}
+				}
+				else
+				{
+					double newWorlWidth = rect.Height*RatioPix;
+					this.AxisX.Min -= (newWorlWidth - rect.Width)*0.5;
+					this.AxisX.Max += (newWorlWidth - rect.Width)*0.5;
+				}
+			// Built from the padded axes, not from rect, so PanelWorld and RatioWorld reflect the
+			// aspect correction.
+			RectangleD worldRectTmp = new RectangleD((double)this.AxisX.Min, (double)this.AxisX.Max, (double)this.AxisY.Max, (double)this.AxisY.Min);
+			SetPanelWorld(worldRectTmp);
+		}
+
+
+		// ----------------------- DRAW -------------------------
+		public void Draw(Graphics g, GraphicalSetting setting)
+		{
+			if (m_AxisY != null)
+				m_AxisY.Draw(g, setting);
+
+			if (m_AxisX != null)
+				m_AxisX.Draw(g, setting);
+		}
+
+		// ***************************** PRIVATE ***************************
+
+		private void SetPanelWorld(RectangleD panelWorld)
+		{
+			m_PanelWorld = panelWorld;
+			// A world rectangle of zero height gives an infinite or NaN ratio.
+			m_RatioWorld = panelWorld.Width/panelWorld.Height;
+		}
+        
+		private void SetPanelPix(Rectangle panelPix)
+		{
+			m_PanelPix = panelPix;
+			m_RatioPix = (double)panelPix.Width/(double)panelPix.Height;
+		}
+	}
+}
