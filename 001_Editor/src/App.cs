@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using ZENLARIX.LandXml;
-using ZENLARIX.LandXml.UnitConversion;
-using ZENLARIX.UnitConversion;
-using Geometry;
 
 namespace Editor
 {

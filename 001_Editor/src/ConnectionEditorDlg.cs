@@ -6,7 +6,6 @@ namespace Editor
     using System.ComponentModel;
 	using System.Windows.Forms;
     using ZENLARIX.LandXml;
-    using ZENLARIX.LandXml.Geometry;
 
     public class ConnectionEditorDlg : System.Windows.Forms.Form
     {

@@ -1,4 +1,3 @@
-using ZENLARIX.LandXml.Units.Collections;
 
 namespace Viewer
 {

@@ -1,10 +1,5 @@
 using System.Collections;
 using ZENLARIX.LandXml;
-using ZENLARIX.LandXml.Units;
-using ZENLARIX.LandXml.Validators;
-using ZENLARIX.LandXml.Surfaces;
-using ZENLARIX.LandXml.Utilities;
-using ZENLARIX.Utils.Geometry;
 
 namespace Viewer
 {

@@ -99,7 +99,7 @@ namespace Viewer
 			this.AxisY.Max = rect.Top;
 			// Fits the given rectangle inside the panel: for 200 by 50 world units in a 2:1 panel
 			// the height grows to 100, 25 on each side.
-			if (rect.Width > rect.Height)
+			if (rect.Width > rect.Height * RatioPix)
 			{
 				double diffHeight = rect.Width / RatioPix;
 				this.AxisY.Min -= (diffHeight - rect.Height) * 0.5;

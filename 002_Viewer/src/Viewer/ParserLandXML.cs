@@ -36,7 +36,7 @@ namespace Viewer
 		private ProcesingElement m_Procesing;
 		private Hashtable m_StrlnCollection;
 
-		private GeometryCollection m_GeometryCollection;
+		private XmlGeometryCollection m_GeometryCollection;
 
 		private LayerCollection m_LayerCollection;
 
@@ -59,7 +59,7 @@ namespace Viewer
 			this.XmlResolver = null;
 			this.m_LayerCollection = layerCollection;
 			this.m_Procesing = ProcesingElement.None;
-			this.m_GeometryCollection = new GeometryCollection();
+			this.m_GeometryCollection = new XmlGeometryCollection();
 			this.m_StrlnCollection = new Hashtable(20);
 		}
 

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data;
 using ZENLARIX.LandXml;
-using ZENLARIX.LandXml.ConnectionEditor;
 using ZENLARIX.Geometry;
 
 namespace Viewer.DrawCtl

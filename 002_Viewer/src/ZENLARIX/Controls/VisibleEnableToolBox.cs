@@ -8,7 +8,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
-using Utils.Collections;
 using Viewer;
 
 namespace ZENLARIX.Controls

@@ -1,0 +1,9 @@
+namespace ZENLARIX.LandXml
+{
+	/// <summary>
+	/// An element of a LandXML file.
+	/// </summary>
+	public interface IXmlElement
+	{
+	}
+}
