@@ -3,6 +3,8 @@ using ZENLARIX.Geometry;
 using ZENLARIX.LandXml;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
 	public class GeometryTests
