@@ -1,0 +1,37 @@
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests
+{
+	public class ExportTests
+	{
+		[Fact]
+		public void NextExportDialogShowsTheSavedChoices()
+		{
+			bool flag;
+			using (Viewer.Export form = new Viewer.Export("road.xml"))
+			{
+				Find(form, "txtJobName").Text = "Job7";
+				Find(form, "lblLocation").Text = "/tmp/jobs";
+				CheckBox check = (CheckBox)Find(form, "chkAllowChGreater");
+				check.Checked = flag = !check.Checked;
+				Find(form, "mtxToleranceH").Text = "0.05";
+				Find(form, "mtxToleranceV").Text = "0.002";
+				form.Save();
+			}
+			using (Viewer.Export form = new Viewer.Export("road.xml"))
+			{
+				Assert.Equal("Job7", Find(form, "txtJobName").Text);
+				Assert.Equal("/tmp/jobs", Find(form, "lblLocation").Text);
+				Assert.Equal(flag, ((CheckBox)Find(form, "chkAllowChGreater")).Checked);
+				Assert.Equal("0.05", Find(form, "mtxToleranceH").Text);
+				Assert.Equal("0.002", Find(form, "mtxToleranceV").Text);
+			}
+		}
+
+		static Control Find(Form form, string name)
+		{
+			return form.Controls.Find(name, true)[0];
+		}
+	}
+}
