@@ -294,7 +294,7 @@ namespace Viewer
 						if (!parentLayer.IsEnable)
 						{
 							xlayer = mananger.GetLayer(parentLayer.Name);
-							mananger.SetDisabled(xlayer, false);
+							mananger.SetDisabled(xlayer, true);
 						}
 
 						// The builder is new for each layer, so clearing it here changes nothing.
@@ -334,9 +334,7 @@ namespace Viewer
 					layer.IsEnable)
 					alignment.CrossSects.LayersToExportCollection.Add(layer.Name);
 			}
-            // The cross sections are marked as modified only when no layer is left to export.
-            if (alignment.CrossSects.LayersToExportCollection.Count == 0)
-                m_ModifiedCollection.Add(alignment.CrossSects);
+            m_ModifiedCollection.Add(alignment.CrossSects);
 		}
 		//---------------------------------------------------------
 		private XmlFeature GetLayersFeature()

@@ -571,7 +571,8 @@ namespace Viewer
             JobCollection jc = m_appModel.JobCollection;
             String tempFile = jc[0].Filename;
             
-            // This temp copy is never used or deleted; the jobs write to the chosen file.
+            // The jobs write into this temp copy, which then replaces the chosen file, so saving
+            // onto the loaded file does not empty it before it is read.
             String filename = Path.GetTempFileName();
             File.Copy(tempFile, filename, true);
 
@@ -585,12 +586,15 @@ namespace Viewer
             // Only Cancel aborts; any other result saves every job to the same chosen file.
             if (dr == DialogResult.Cancel)
             {
+                File.Delete(filename);
                 return;
             }
             foreach (Job job in jc)
             {
-                job.Save( saveFileDialog1.FileName, tsProgressBar);
+                job.Save( filename, tsProgressBar);
             }
+            File.Copy(filename, saveFileDialog1.FileName, true);
+            File.Delete(filename);
             GC.Collect();
         }
 

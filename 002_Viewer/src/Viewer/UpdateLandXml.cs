@@ -162,8 +162,11 @@ namespace Viewer
 						case XmlNodeType.XmlDeclaration:
 							break;
 
+						// WriteNode moves the reader on to the next node, which is handled without
+						// calling Read again.
 						default:								//xml, declaraction, etc
 							this.m_Writer.WriteNode(this.m_Reader, false);
+							skip = !this.m_Reader.EOF;
 							break;
 					}
 				}

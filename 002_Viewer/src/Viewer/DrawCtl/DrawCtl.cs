@@ -739,7 +739,7 @@ namespace Viewer.DrawCtl
                                 if (property != null)
                                      property.Value = alignment.Name;
                                 else
-                                    layer.AddProperty(new XmlProperty("Centreline", string.Empty));
+                                    layer.AddProperty(new XmlProperty("Centreline", alignment.Name));
 
                                 this.JobCollection[0].ModifiedCollection.Add(feature);
                                 break;

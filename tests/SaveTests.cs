@@ -1,0 +1,151 @@
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Viewer;
+using ZENLARIX.LandXml;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>Save and Export as MainDialog calls them, read back with a fresh job.</summary>
+	public class SaveTests
+	{
+		static Job Open(string file)
+		{
+			Job job = new Job();
+			job.Filename = file;
+			job.Type = Job.JobType.Road;
+			Assert.True(job.ParseLandXml());
+			return job;
+		}
+
+		static string Saved(Job job, bool export = false)
+		{
+			string file = Path.GetTempFileName();
+			Assert.True(export ? job.Export(file, null) : job.Save(file, null));
+			return file;
+		}
+
+		static XmlFeature Layers(Job job)
+		{
+			XmlAlignments alignments = (XmlAlignments)job.LayerCollection["Road"].GetXmlGeometry("CL").Parent;
+			return XmlUtils.SearchFeature(alignments.FeatureCollection, "RR Stringline Layers");
+		}
+
+		static XmlCrossSects CrossSects(Job job)
+		{
+			return ((XmlAlignment)job.LayerCollection[0].GeometryCollection[0]).CrossSects;
+		}
+
+		static string Connections(Job job, int chainage, string layer)
+		{
+			CrConnections c = ((CrChainage)CrossSects(job).ChainageCollection[chainage]).GetLayer(layer).CrConnections;
+			return string.Join(" ", c.InterpolateCollection.Cast<CrVertexConnection>().Select(v => "I" + v.CrVertexBack.Name + "-" + v.CrVertexFront.Name)
+				.Concat(c.LinkCollection.Cast<CrVertexConnection>().Select(v => "L" + v.CrVertexBack.Name + "-" + v.CrVertexFront.Name))
+				.Concat(c.ContinueCollection.Cast<CrVertexConnection>().Select(v => "C" + v.CrVertexBack.Name)));
+		}
+
+		static XDocument WithoutConnections(string file)
+		{
+			XDocument doc = XDocument.Load(file);
+			doc.Descendants().Where(e => e.Name.LocalName == "Feature" && (string)e.Attribute("code") == "Connections").Remove();
+			return doc;
+		}
+
+		[Fact]
+		public void UnchangedJobSavesEquivalentFile()
+		{
+			string saved = Saved(Open("data/save-stringlines.xml"));
+			Assert.True(XNode.DeepEquals(XDocument.Load("data/save-stringlines.xml"), XDocument.Load(saved)));
+
+			// The editor closed without changes still marks the cross sections modified.
+			Job job = Open("data/save-crosssections.xml");
+			job.ModifiedCollection.Add(CrossSects(job));
+			saved = Saved(job);
+			Assert.True(XNode.DeepEquals(WithoutConnections("data/save-crosssections.xml"), WithoutConnections(saved)));
+			Job again = Open(saved);
+			Assert.Equal(Job.JobType.RoadCrossSection, again.Type);
+			Assert.Equal("IEL-EL IER-ER", Connections(again, 1, "Pavement"));
+			Assert.Equal("IK1-K1 IK2-K2", Connections(again, 1, "Kerb"));
+		}
+
+		[Fact]
+		public void StringLineChangesSurviveSave()
+		{
+			Job job = Open("data/save-stringlines.xml");
+			Assert.Equal(Job.JobType.RoadStringLines, job.Type);
+			job.LayerCollection["Verge"].IsEnable = false;
+			job.LayerCollection["Road"].GetXmlGeometry("CL").IsEnable = false;
+			// Moved to a new layer as DrawCtl does.
+			Layer road = job.LayerCollection["Road"];
+			Layer ditch = job.LayerCollection.Add("Ditch");
+			XmlGeometry el = road.GetXmlGeometry("EL");
+			ditch.GeometryCollection.Add(el);
+			road.GeometryCollection.Remove(el);
+			XmlFeature feature = Layers(job);
+			RRStringLineLayersManager manager = new RRStringLineLayersManager(feature);
+			manager.MoveStringLine("EL", "Road", "Ditch");
+			manager.GetLayer("Road").AddProperty(new XmlProperty("Centreline", "CL"));
+			job.ModifiedCollection.Add(feature);
+
+			Job again = Open(Saved(job));
+			Assert.Equal(new[] { "0", "Road", "Verge", "Ditch" }, again.LayerCollection.Cast<Layer>().Select(l => l.Name));
+			Assert.True(again.LayerCollection["Road"].IsEnable);
+			Assert.False(again.LayerCollection["Road"].GetXmlGeometry("CL").IsEnable);
+			Assert.Null(again.LayerCollection["Road"].GetXmlGeometry("EL"));
+			Assert.True(again.LayerCollection["Ditch"].GetXmlGeometry("EL").IsEnable);
+			Assert.False(again.LayerCollection["Verge"].IsEnable);
+			manager = new RRStringLineLayersManager(Layers(again));
+			Assert.Equal("CL", XmlUtils.SearchProperty(manager.GetLayer("Road").XmlPropertyCollection, "Centreline").Value);
+			Assert.Equal("ER", XmlUtils.SearchProperty(manager.GetLayer("Verge").XmlPropertyCollection, "Centreline").Value);
+		}
+
+		[Fact]
+		public void ExportLeavesOutDisabledAlignmentsAndCrossSectionLayers()
+		{
+			Job job = Open("data/save-stringlines.xml");
+			job.LayerCollection["Road"].GetXmlGeometry("EL").IsEnable = false;
+			job.LayerCollection["Verge"].IsEnable = false;
+			string text = File.ReadAllText(Saved(job, true));
+			Assert.Contains("name=\"CL\"", text);
+			Assert.DoesNotContain("name=\"EL\"", text);
+			Assert.DoesNotContain("name=\"ER\"", text);
+
+			job = Open("data/save-crosssections.xml");
+			job.LayerCollection["Kerb"].IsEnable = false;
+			Job again = Open(Saved(job, true));
+			Assert.Equal(new[] { "Pavement" }, CrossSects(again).LayerNameCollection.Cast<string>());
+			Assert.Equal("IEL-EL IER-ER", Connections(again, 1, "Pavement"));
+		}
+
+		[Fact]
+		public void EditedConnectionsSurviveSave()
+		{
+			Job job = Open("data/save-crosssections.xml");
+			CrChainage chainage = (CrChainage)CrossSects(job).ChainageCollection[1];
+			CrLayer back = ((CrChainage)CrossSects(job).ChainageCollection[0]).GetLayer("Pavement");
+			CrLayer front = chainage.GetLayer("Pavement");
+			CrVertex el = (CrVertex)back.CrVertexCollection[0], er = (CrVertex)back.CrVertexCollection[1];
+			front.CrConnections.Connect((CrVertex)front.CrVertexCollection[1], el);
+			front.CrConnections.Disconnect((CrVertex)front.CrVertexCollection[2], er);
+			front.CrConnections.Continue(er);
+			job.ModifiedCollection.Add(CrossSects(job));
+
+			Job again = Open(Saved(job));
+			Assert.Equal("IEL-EL LEL-X1 CER", Connections(again, 1, "Pavement"));
+			Assert.Equal("IK1-K1 IK2-K2", Connections(again, 1, "Kerb"));
+		}
+
+		[Fact]
+		public void CommentBeforeRootSavesWhole()
+		{
+			Job job = Open("data/comment.xml");
+			job.LayerCollection["Road"].GetXmlGeometry("CL").IsEnable = false;
+			string saved = Saved(job);
+			XDocument doc = XDocument.Load(saved);
+			Assert.IsType<XComment>(doc.FirstNode);
+			Assert.Equal("LandXML", doc.Root.Name.LocalName);
+			Assert.False(Open(saved).LayerCollection["Road"].GetXmlGeometry("CL").IsEnable);
+		}
+	}
+}
