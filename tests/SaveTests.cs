@@ -106,6 +106,9 @@ namespace Tests
 			Job job = Open("data/save-stringlines.xml");
 			job.LayerCollection["Road"].GetXmlGeometry("EL").IsEnable = false;
 			job.LayerCollection["Verge"].IsEnable = false;
+			// A centreline set from the menu marks the feature, which stands before the alignments.
+			new RRStringLineLayersManager(Layers(job)).GetLayer("Road").AddProperty(new XmlProperty("Centreline", "CL"));
+			job.ModifiedCollection.Add(Layers(job));
 			string text = File.ReadAllText(Saved(job, true));
 			Assert.Contains("name=\"CL\"", text);
 			Assert.DoesNotContain("name=\"EL\"", text);
@@ -116,6 +119,20 @@ namespace Tests
 			Job again = Open(Saved(job, true));
 			Assert.Equal(new[] { "Pavement" }, CrossSects(again).LayerNameCollection.Cast<string>());
 			Assert.Equal("IEL-EL IER-ER", Connections(again, 1, "Pavement"));
+		}
+
+		[Fact]
+		public void SaveAfterExportAndAgainWritesTheLatestState()
+		{
+			Job job = Open("data/save-stringlines.xml");
+			job.LayerCollection["Verge"].IsEnable = false;
+			Saved(job, true);
+			Saved(job);
+			job.LayerCollection["Road"].GetXmlGeometry("CL").IsEnable = false;
+			Job again = Open(Saved(job));
+			Assert.False(again.LayerCollection["Verge"].IsEnable);
+			Assert.NotNull(again.LayerCollection["Verge"].GetXmlGeometry("ER"));
+			Assert.False(again.LayerCollection["Road"].GetXmlGeometry("CL").IsEnable);
 		}
 
 		[Fact]

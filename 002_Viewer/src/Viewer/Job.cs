@@ -206,6 +206,9 @@ namespace Viewer
 			Cursor.Current = Cursors.WaitCursor;
 
 			UpdateLandXml updateLandXml = new UpdateLandXml(m_sFilename, fileName);
+			// What is added for this export goes into a collection of its own, beside the job's
+			// changes, so that a later Save or Export does not write it again out of date.
+			ModifiedCollection modifiedCollection = new ModifiedCollection();
 			switch (m_Type)
 			{
 				case Job.JobType.RoadCrossSection:
@@ -228,7 +231,7 @@ namespace Viewer
 								// The clone with an empty code is what goes out, so the layer
 								// feature in memory keeps its code.
 								xlayerClone.Code = string.Empty;
-								ModifiedCollection.Add(xlayerClone);
+								modifiedCollection.Add(xlayerClone);
 								foreach (XmlGeometry geometry in parentLayer.GeometryCollection)
 								{
 									XmlAlignment alignment = geometry as XmlAlignment;
@@ -237,7 +240,7 @@ namespace Viewer
 										// Every alignment of a disabled layer is switched off and
 										// written, whatever its own state was.
 										alignment.IsEnable = false;
-										ModifiedCollection.Add(alignment);
+										modifiedCollection.Add(alignment);
 									}
 								}
 							}
@@ -247,15 +250,16 @@ namespace Viewer
 								{
 									XmlAlignment alignment = geometry as XmlAlignment;
 									if (alignment != null && !alignment.IsEnable)
-										ModifiedCollection.Add(alignment);
+										modifiedCollection.Add(alignment);
 								}
 							}
 						}
 					}
 					break;
 			}
-			// Exports use DoNotParse while Save uses DoParse on the same modified collection.
-			bool retVal = updateLandXml.Parse(this.ModifiedCollection, progressBar, XmlElement.WriteMethod.DoNotParse);
+			// Exports use DoNotParse while Save uses DoParse, both on the job's changes.
+			modifiedCollection.AddRange(ModifiedCollection);
+			bool retVal = updateLandXml.Parse(modifiedCollection, progressBar, XmlElement.WriteMethod.DoNotParse);
 			Cursor.Current = Cursors.Default;
 			return retVal;
 		}
@@ -266,6 +270,9 @@ namespace Viewer
 
 			UpdateLandXml updateLandXml = new UpdateLandXml(m_sFilename, fileName);
 			bool retVal = false;
+			// The layer clones go into a collection of their own, beside the job's changes, so
+			// that a later Save or Export does not write them again out of date.
+			ModifiedCollection modifiedCollection = new ModifiedCollection();
 
 			switch (m_Type)
 			{
@@ -314,13 +321,14 @@ namespace Viewer
 						}
 						if (xlayer != null)
 						{
-							ModifiedCollection.Add((XmlFeature)xlayer.Clone());	// do some cloning, or Write() won't be call in ModifiedCollection
+							modifiedCollection.Add((XmlFeature)xlayer.Clone());	// do some cloning, or Write() won't be call in ModifiedCollection
 							xlayer = null;
 						}
 					}
 					break;
 			}
-			retVal = updateLandXml.Parse(this.ModifiedCollection, progressBar, XmlElement.WriteMethod.DoParse);
+			modifiedCollection.AddRange(ModifiedCollection);
+			retVal = updateLandXml.Parse(modifiedCollection, progressBar, XmlElement.WriteMethod.DoParse);
 			Cursor.Current = Cursors.Default;
 			return retVal;
 		}

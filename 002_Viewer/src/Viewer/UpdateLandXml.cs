@@ -117,7 +117,8 @@ namespace Viewer
 								xmlElement.Write(this.m_Writer, method);
 								// Several entries can share one source position; only the first is
 								// written, and the rest are stepped over until the position
-								// changes.
+								// changes, as are entries inside the subtree just written (before
+								// the node the reader now stands on).
 								if (current < this.m_ModifiedCollection.Count - 1)
 								{
 									do
@@ -126,7 +127,8 @@ namespace Viewer
 										if (current > this.m_ModifiedCollection.Count - 1)
 											break;
 										xmlElement = (XmlElement)this.m_ModifiedCollection[current];
-									} while (xmlElement.LineNumber == lineNumber && xmlElement.LinePosition == linePosition);
+									} while ((xmlElement.LineNumber == lineNumber && xmlElement.LinePosition == linePosition)
+										|| (skip && (xmlElement.LineNumber < this.m_Reader.LineNumber || (xmlElement.LineNumber == this.m_Reader.LineNumber && xmlElement.LinePosition < this.m_Reader.LinePosition))));
 
 									if (current >= this.m_ModifiedCollection.Count)
 									{

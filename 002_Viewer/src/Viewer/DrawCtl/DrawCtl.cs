@@ -895,8 +895,11 @@ namespace Viewer.DrawCtl
                 // Layer returns to index 0.
                 ctlMenuStrip.Items.Add(tsi);
 
-                // remove Text Box
+                // remove Text Box; it is disposed too, as a removed text box that is still painted
+                // throws under Mono (it looks for the menu it was in)
                 ctlMenuStrip.Items.Remove(ctlTb);
+                ctlTb.Dispose();
+                e.Handled = true;
                 // add New Layer Text
                 ctlMenuStrip.Items.Insert(0, new ToolStripMenuItem(loc.GetString("msNewLayer"))); // New Layer
             }
