@@ -739,7 +739,13 @@ namespace Editor
             switch (e.FormEventRaised)
             {
                 case LayersToolBox.LayersToolBoxEventArgs.FormEvent.Hide:
-                    this.Invalidate();
+                    // The drawing controls are invalidated one by one (under Mono, Invalidate(true)
+                    // on the form does not reach controls nested in panels), so the plan view and
+                    // the sections are redrawn with the layers as the box left them.
+                    this.drawXYCtrl.Invalidate();
+                    this.drawXZCtrl1.Invalidate();
+                    this.drawXZCtrl2.Invalidate();
+                    this.drawXZCtrl3.Invalidate();
                     break;
                 // Losing focus hides the toolbox and unchecks the button so the next click on it
                 // opens the toolbox again.

@@ -476,12 +476,19 @@ namespace Editor
 				}
 				case (SelectVertexCtrl.SelectVertexEventArgs.EventRaised.ChangeVertexName):
 				{
-					if (m_VertexSelected != null)
+					// The vertex shown in the box that raised the event is renamed, not the last
+					// one selected (with a pair selected that is the vertex of the other section).
+					ChangeSelectedVertexEventArgs renamed = m_DrawXZCtrl1.VertexSelected;
+					if (sender == m_SelectVertexCtrl2)
+						renamed = m_DrawXZCtrl2.VertexSelected;
+					else if (sender == m_SelectVertexCtrl3)
+						renamed = m_DrawXZCtrl3.VertexSelected;
+					if (renamed.CrVertex != null)
 					{
 						// Renames the vertex in this layer across the cross sections, not just in
 						// the shown chainage.
-						m_XmlAlignment.CrossSects.RenameVertexInLayer(m_VertexSelected.CrLayer.Name,
-							m_VertexSelected.CrVertex.Name, e.VertexName);
+						m_XmlAlignment.CrossSects.RenameVertexInLayer(renamed.CrLayer.Name,
+							renamed.CrVertex.Name, e.VertexName);
 					}
 					break;
 				}

@@ -132,9 +132,10 @@ namespace Editor
 		}
 
 		/// <summary>
-		/// Loads the world rectangle into the axes, then pads the shorter side to the current pixel
-		/// aspect, except that a fixed Y axis is left unpadded when the rectangle is wider than
-		/// tall. RatioPix must already be set, by the constructor or ResizePix.
+		/// Loads the world rectangle into the axes, then pads the side that is short of the current
+		/// pixel aspect, so the whole rectangle fits, except that a fixed Y axis is left unpadded
+		/// (the plan view's negative height always takes that branch). RatioPix must already be
+		/// set, by the constructor or ResizePix.
 		/// </summary>
 		public void ResizeWorld(RectangleD rect)
 		{
@@ -145,7 +146,7 @@ namespace Editor
 			this.AxisY.Min = rect.Bottom;
 			this.AxisY.Max = rect.Top;
 
-				if ( rect.Width > rect.Height)
+				if ( rect.Width > rect.Height*RatioPix)
 				{
 					if (!m_IsAxisYFixed)
 					{
