@@ -37,9 +37,9 @@ namespace Tests
 			Model.Instance.Clear();
 			XmlAlignment alignment = Parse();
 			ArrayList items = new ArrayList();
-			Layer.Reset();
+			Editor.Layer.Reset();
 			foreach (string name in alignment.CrossSects.LayerNameCollection)
-				items.Add(new Layer(name));
+				items.Add(new Editor.Layer(name));
 			LayersToolBox layers = new LayersToolBox();
 			layers.Items = items;
 			Model.Instance.LayersCtrl = layers;
@@ -72,8 +72,16 @@ namespace Tests
 		public void Dispose()
 		{
 			if (m_Form != null)
+			{
 				m_Form.Dispose();
+				Model.Instance.LayersCtrl.Dispose();
+			}
 			Model.Instance.Clear();
+		}
+
+		static CrLayer Layer(XmlCrossSects cs, int chainage, string layer)
+		{
+			return ((CrChainage)cs.ChainageCollection[chainage]).GetLayer(layer);
 		}
 
 		static CrVertex Vertex(CrChainage chainage, string layer, string name)
@@ -94,12 +102,13 @@ namespace Tests
 			m_XZ[view].ChangeSelectedVertex(m_XZ[view], e);
 		}
 
-		static ArrayList List(IEnumerable connections)
+		/// <summary>"back,front" of each connection, space-separated.</summary>
+		static string Names(IEnumerable connections)
 		{
-			ArrayList list = new ArrayList();
+			string names = "";
 			foreach (CrVertexConnection c in connections)
-				list.Add(c.CrVertexBack.Name + "," + (c.CrVertexFront == null ? "" : c.CrVertexFront.Name));
-			return list;
+				names += " " + c.CrVertexBack.Name + "," + (c.CrVertexFront == null ? "" : c.CrVertexFront.Name);
+			return names.Trim();
 		}
 
 		[Fact]
@@ -107,22 +116,21 @@ namespace Tests
 		{
 			XmlCrossSects cs = Parse().CrossSects;
 			Assert.Equal(new object[] { "Pavement", "Subgrade" }, new ArrayList(cs.LayerNameCollection).ToArray());
-			ArrayList ch = cs.ChainageCollection;
-			Assert.Null(((CrChainage)ch[0]).GetLayer("Pavement").CrConnections);
-			Assert.Equal(new object[] { "EL,EL", "CL,CL", "ER,ER" }, List(((CrChainage)ch[1]).GetLayer("Pavement").CrConnections.InterpolateCollection).ToArray());
+			Assert.Null(Layer(cs, 0, "Pavement").CrConnections);
+			Assert.Equal("EL,EL CL,CL ER,ER", Names(Layer(cs, 1, "Pavement").CrConnections.InterpolateCollection));
 			// CL is missing at 150; Subgrade is missing at 180, so 200 has no Subgrade connections.
-			Assert.Equal(new object[] { "EL,EL", "ER,ER" }, List(((CrChainage)ch[2]).GetLayer("Pavement").CrConnections.InterpolateCollection).ToArray());
-			Assert.Null(((CrChainage)ch[4]).GetLayer("Subgrade").CrConnections);
-			CrConnections stored = ((CrChainage)ch[4]).GetLayer("Pavement").CrConnections;
-			Assert.Equal(new object[] { "EL,EL" }, List(stored.InterpolateCollection).ToArray());
-			Assert.Equal(new object[] { "CL,C2" }, List(stored.LinkCollection).ToArray());
+			Assert.Equal("EL,EL ER,ER", Names(Layer(cs, 2, "Pavement").CrConnections.InterpolateCollection));
+			Assert.Null(Layer(cs, 4, "Subgrade").CrConnections);
+			CrConnections stored = Layer(cs, 4, "Pavement").CrConnections;
+			Assert.Equal("EL,EL", Names(stored.InterpolateCollection));
+			Assert.Equal("CL,C2", Names(stored.LinkCollection));
 		}
 
 		[Fact]
 		public void ConnectThenDisconnect()
 		{
 			XmlCrossSects cs = OpenEditor();
-			CrConnections connections = ((CrChainage)cs.ChainageCollection[1]).GetLayer("Pavement").CrConnections;
+			CrConnections connections = Layer(cs, 1, "Pavement").CrConnections;
 			Select(0, "Pavement", "ER");
 			Select(1, "Subgrade", "SL");
 			Assert.False(m_Connect.Enabled || m_Disconnect.Enabled);
@@ -130,32 +138,32 @@ namespace Tests
 			Assert.True(m_Connect.Enabled && !m_Disconnect.Enabled);
 			m_Ctrl.Connect();
 			m_Ctrl.UpdateConnectionCtrl();
-			Assert.Equal(new object[] { "ER,CL" }, List(connections.LinkCollection).ToArray());
+			Assert.Equal("ER,CL", Names(connections.LinkCollection));
 			Assert.True(!m_Connect.Enabled && m_Disconnect.Enabled);
 			m_Ctrl.Disconnect();
 			m_Ctrl.UpdateConnectionCtrl();
-			Assert.Empty(List(connections.LinkCollection));
+			Assert.Equal("", Names(connections.LinkCollection));
 			Assert.True(m_Connect.Enabled && !m_Disconnect.Enabled);
 			// An interpolated pair is disconnected as well.
 			Select(1, "Pavement", "ER");
 			m_Ctrl.Disconnect();
-			Assert.Equal(new object[] { "EL,EL", "CL,CL" }, List(connections.InterpolateCollection).ToArray());
+			Assert.Equal("EL,EL CL,CL", Names(connections.InterpolateCollection));
 		}
 
 		[Fact]
 		public void ContinueThenBreak()
 		{
 			XmlCrossSects cs = OpenEditor();
-			CrConnections next = ((CrChainage)cs.ChainageCollection[2]).GetLayer("Pavement").CrConnections;
+			CrConnections next = Layer(cs, 2, "Pavement").CrConnections;
 			Select(1, "Pavement", "CL");
 			Assert.True(m_Continue.Enabled && !m_Break.Enabled);
 			m_Ctrl.Continue();
 			m_Ctrl.UpdateConnectionCtrl();
-			Assert.Equal(new object[] { "CL," }, List(next.ContinueCollection).ToArray());
+			Assert.Equal("CL,", Names(next.ContinueCollection));
 			Assert.True(!m_Continue.Enabled && m_Break.Enabled);
 			m_Ctrl.Break();
 			m_Ctrl.UpdateConnectionCtrl();
-			Assert.Empty(List(next.ContinueCollection));
+			Assert.Equal("", Names(next.ContinueCollection));
 			Assert.True(m_Continue.Enabled && !m_Break.Enabled);
 		}
 
@@ -244,7 +252,7 @@ namespace Tests
 			Assert.Null(m_XZ[2].CrChainage);
 			Assert.False(m_Ctrl.ChainageNext());
 			// A chainage without data in a shown layer is stepped over: with Pavement hidden, 180.
-			((Layer)Model.Instance.LayersCtrl.Items[0]).IsVisible = false;
+			((Editor.Layer)Model.Instance.LayersCtrl.Items[0]).IsVisible = false;
 			m_Ctrl.Chainage(150);
 			Assert.True(m_Ctrl.ChainageNext());
 			Assert.Equal(200, m_XZ[0].CrChainage.Chainage);
