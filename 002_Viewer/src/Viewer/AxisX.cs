@@ -84,8 +84,7 @@ namespace Viewer
 								units = "cm";
 								break;
 							case ZENLARIX.LandXml.XmlUnits.LinearUnit.DECIMETER:
-								// Decimetres are labelled "m" as the code stands.
-								units = "m";
+								units = "dm";
 								break;
 							case ZENLARIX.LandXml.XmlUnits.LinearUnit.KILOMETER:
 								units = "km";

@@ -473,7 +473,7 @@ namespace Viewer
 			switch (e.FormEventRaised)
 			{
 				case VisibleEnableEventArgs.FormEvent.Hide:
-					this.Invalidate();
+					drawCtl1.Invalidate();
 					break;
 				// Losing focus hides the box and unchecks the button, so the next click shows it
 				// again.
@@ -690,9 +690,8 @@ namespace Viewer
                 //parcing arguments
                 for (i = 0; i < args.Length; i++)
                 {   
-                    // Each "--" flag starts a job. When file name words came before it, they go to
-                    // the current job and no new job is added, so the flag sets the type of that
-                    // job.
+                    // Each "--" flag starts a job. File name words that came before it go to the
+                    // previous job first.
                     if (args[i].StartsWith("--"))
                     {
                         if (!string.IsNullOrEmpty(strFilename))
@@ -702,11 +701,8 @@ namespace Viewer
                             m_appModel.JobCollection[jobid].Filename = strFilename;
                             strFilename = string.Empty;
                         }
-                        else
-                        {
-                            m_appModel.JobCollection.Add();
-                            jobid++;
-                        }
+                        m_appModel.JobCollection.Add();
+                        jobid++;
                         switch (args[i])
                         {
                             case "--dtm":
@@ -749,8 +745,10 @@ namespace Viewer
                     else
                     {
                         // Words not starting with "-" are joined with spaces, so a path split over
-                        // several arguments is rebuilt, with a trailing space.
-                        strFilename = strFilename + args[i] + " ";
+                        // several arguments is rebuilt.
+                        if (strFilename.Length > 0)
+                            strFilename = strFilename + " ";
+                        strFilename = strFilename + args[i];
                     }
                 }
                 // last one

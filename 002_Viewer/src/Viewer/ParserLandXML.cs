@@ -299,8 +299,8 @@ namespace Viewer
 							if (feature.Code == "RR Stringline Layers")
 							{
 								RRStringLineLayersManager manager = new RRStringLineLayersManager(feature);
-								// The inner loops do not read the attributes variable, so the same
-								// string lines are added again on each pass of this loop.
+								// Each pass moves the manager's current layer, which the calls below
+								// answer for.
 								foreach( XmlFeature attributes in manager)
 								{
 									foreach (string stringLineName in manager.GetStringLinesNames())

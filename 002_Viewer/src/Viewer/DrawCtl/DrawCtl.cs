@@ -1039,6 +1039,14 @@ namespace Viewer.DrawCtl
 
             Invalidate();
         }
+
+        protected override void ScaleCore(float dx, float dy)
+        {
+            base.ScaleCore(dx, dy);
+            // Scaling moves and stretches the scroll bars after OnResize has placed them, so they
+            // are put back along the panel's edges.
+            OnResize(EventArgs.Empty);
+        }
         #endregion
 
         #region Private and Public Methods
