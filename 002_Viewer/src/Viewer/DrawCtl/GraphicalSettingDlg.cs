@@ -201,6 +201,7 @@ namespace Viewer.DrawCtl
             this.tabPoints.Size = new System.Drawing.Size(400, 166);
             this.tabPoints.TabIndex = 0;
             this.tabPoints.Text = "Points";
+            this.tabPoints.Paint += new System.Windows.Forms.PaintEventHandler(this.PointCheckedChanged);
             // 
             // chkPntDesc
             // 
@@ -248,6 +249,7 @@ namespace Viewer.DrawCtl
             this.tabAlignments.Size = new System.Drawing.Size(400, 166);
             this.tabAlignments.TabIndex = 2;
             this.tabAlignments.Text = "Alignments";
+            this.tabAlignments.Paint += new System.Windows.Forms.PaintEventHandler(this.AlignmentCheckedChanged);
             // 
             // chkAlgChText
             // 
@@ -284,6 +286,7 @@ namespace Viewer.DrawCtl
             this.tabAreas.Size = new System.Drawing.Size(400, 166);
             this.tabAreas.TabIndex = 3;
             this.tabAreas.Text = "Areas";
+            this.tabAreas.Paint += new System.Windows.Forms.PaintEventHandler(this.AreaCheckedChaged);
             // 
             // chkAreaName
             // 

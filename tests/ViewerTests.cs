@@ -1,0 +1,224 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Viewer;
+using ZENLARIX.Controls;
+using ZENLARIX.Geometry;
+using ZENLARIX.LandXml;
+using ZENLARIX.Utils;
+using Xunit;
+
+namespace Tests
+{
+	public class ViewerTests
+	{
+		static string Data(string name)
+		{
+			return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
+		}
+
+		static Job Parse(string file, Job.JobType type)
+		{
+			Job job = new Job(file, type);
+			Assert.True(job.ParseLandXml());
+			return job;
+		}
+
+		static string Names(LayerCollection layers)
+		{
+			string names = "";
+			foreach (Layer layer in layers)
+				names += layer.Name + ":" + layer.GeometryCollection.Count + " ";
+			return names.Trim();
+		}
+
+		[Fact]
+		public void SurfaceJobHasALayerPerSurfaceInFeet()
+		{
+			Job job = Parse(Data("surface.xml"), Job.JobType.Unknown);
+			Assert.Equal(Job.JobType.Dtm, job.Type);
+			Assert.Equal(XmlUnits.LinearUnit.FTINTL, job.Units);
+			Assert.Equal("0:0 Ground:1 Design:1", Names(job.LayerCollection));
+			Assert.True(job.LayerCollection[0].GeometryCollection.BoundRect.IsEmpty);
+			// "N E Z" texts: eastings 1000..1100, northings 2000..2100.
+			RectangleD ground = job.LayerCollection["Ground"].GeometryCollection.BoundRect;
+			Assert.Equal(new double[] { 1000, 1100, 2100, 2000 }, new double[] { ground.Left, ground.Right, ground.Top, ground.Bottom });
+		}
+
+		[Fact]
+		public void PlanJobPutsPointsByCodeAndFeaturesByLayerFeature()
+		{
+			Job job = Parse(Data("plan.xml"), Job.JobType.Unknown);
+			Assert.Equal(Job.JobType.Pla, job.Type);
+			Assert.Equal(XmlUnits.LinearUnit.METER, job.Units);
+			Assert.Equal("0:1 TREE:2 Fence:1 Lots:1", Names(job.LayerCollection));
+			Assert.Equal("S1", job.LayerCollection[0].GeometryCollection[0].Name);
+			Assert.Equal(2, ((XmlCoordGeom)job.LayerCollection["Fence"].GeometryCollection[0]).GeometryCollection.Count);
+			// The ccw curve bulges north of its chord at northing 1080 by its radius 30.
+			RectangleD lot = job.LayerCollection["Lots"].GeometryCollection.BoundRect;
+			Assert.Equal("Lot1", job.LayerCollection["Lots"].GeometryCollection[0].Name);
+			Assert.Equal(620, lot.Left, 6);
+			Assert.Equal(680, lot.Right, 6);
+			Assert.Equal(1110, lot.Top, 6);
+			Assert.Equal(1020, lot.Bottom, 6);
+		}
+
+		[Fact]
+		public void StringLineLayersComeFromTheLayersFeature()
+		{
+			Job job = Parse(Data("stringlines.xml"), Job.JobType.Road);
+			Assert.Equal(Job.JobType.RoadStringLines, job.Type);
+			Assert.Equal("0:0 Road:2 Kerb:1", Names(job.LayerCollection));
+			Layer road = job.LayerCollection["Road"];
+			Assert.True(road.IsEnable && job.LayerCollection["Kerb"].IsEnable);
+			Assert.Equal("CL", road.GeometryCollection[0].Name);
+			Assert.True(road.GeometryCollection[0].IsEnable);
+			Assert.False(road.GeometryCollection[1].IsEnable);
+			// The cw curve of CL is a quarter circle of radius 50.
+			XmlCoordGeom chain = (XmlCoordGeom)((XmlAlignment)road.GeometryCollection[0]).GetGeometry();
+			Assert.Equal(25 * Math.PI, ((XmlCurve)chain.GeometryCollection[1]).Geometry.Length, 6);
+
+			// A layer marked Disabled is read as not enabled.
+			string disabled = Path.GetTempFileName();
+			File.WriteAllText(disabled, File.ReadAllText(Data("stringlines.xml")).Replace("\"Disabled\" value=\"false\"", "\"Disabled\" value=\"true\""));
+			job = Parse(disabled, Job.JobType.Road);
+			File.Delete(disabled);
+			Assert.False(job.LayerCollection["Kerb"].IsEnable);
+			Assert.True(job.LayerCollection["Road"].IsEnable);
+		}
+
+		[Fact]
+		public void DrawingInksVisibleLayersAfterTheLayerBoxCloses()
+		{
+			Model model = new Model();
+			model.JobCollection.Add();
+			Job job = model.JobCollection[0];
+			job.Filename = Data("plan.xml");
+			job.ParseLandXml();
+
+			// Hide "Lots" and disable "Fence" in the layer box, as the user does.
+			using (VisibleEnableToolBox box = new VisibleEnableToolBox())
+			{
+				box.Collection = job.LayerCollection;
+				box.Show();
+				Control.ControlCollection buttons = box.Controls[0].Controls;
+				((Button)buttons[3 * 4]).PerformClick();
+				((Button)buttons[2 * 4 + 1]).PerformClick();
+				box.Hide();
+			}
+			Assert.False(job.LayerCollection["Lots"].IsVisible);
+			Assert.False(job.LayerCollection["Fence"].IsEnable);
+			Assert.True(job.LayerCollection["Fence"].IsVisible);
+
+			// World 480..700 x 990..1210 on 220 x 220 pixels, one metre a pixel, transformed as DrawCtl does.
+			PanelDraw panel = new PanelDraw(new Rectangle(0, 0, 220, 220));
+			panel.ResizeWorld(new RectangleD(480, 700, 1210, 990));
+			panel.AxisX.ComputeScale();
+			panel.AxisY.ComputeScale();
+			GraphicalSetting setting = new GraphicalSetting();
+			GC.SuppressFinalize(setting);
+			setting.PanelDraw = panel;
+			setting.GeometryProperties.TransformX = new TransformX(panel.AxisX.World2Screen);
+			setting.GeometryProperties.TransformY = new TransformY(panel.AxisY.World2Screen);
+			using (Bitmap bitmap = new Bitmap(220, 220))
+			{
+				using (Graphics g = Graphics.FromImage(bitmap))
+				{
+					g.Clear(Color.White);
+					model.JobCollection.Draw(g, setting);
+				}
+				Assert.True(Ink(bitmap, 560 - 480, 1210 - 1080));		// point T2
+				Assert.True(Ink(bitmap, 550 - 480, 1210 - 1000));		// fence line
+				Assert.False(Ink(bitmap, 650 - 480, 1210 - 1020));		// parcel line, hidden
+				Assert.False(Ink(bitmap, 650 - 480, 1210 - 1110));		// parcel arc, hidden
+			}
+		}
+
+		static bool Ink(Bitmap bitmap, int x, int y)
+		{
+			for (int i = x - 1; i <= x + 1; i++)
+				for (int j = y - 1; j <= y + 1; j++)
+					if (bitmap.GetPixel(i, j).ToArgb() != Color.White.ToArgb())
+						return true;
+			return false;
+		}
+
+		[Fact]
+		public void DroppedFilesReplaceTheJobs()
+		{
+			FieldInfo appModel = typeof(MainDialog).GetField("m_appModel", BindingFlags.NonPublic | BindingFlags.Static);
+			appModel.SetValue(null, new Model());
+			MainDialog.Model.JobCollection.Add();
+			MainDialog.Model.JobCollection[0].Filename = Data("stringlines.xml");
+			using (MainDialog dialog = new MainDialog())
+			{
+				dialog.Show();
+				object drawCtl = typeof(MainDialog).GetField("drawCtl1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+				GC.SuppressFinalize(((Viewer.DrawCtl.DrawCtl)drawCtl).GrephicalSetting);
+				Type[] handler = new Type[] { typeof(object), typeof(DragEventArgs) };
+				MethodInfo dragEnter = typeof(MainDialog).GetMethod("OnDragEnter", BindingFlags.NonPublic | BindingFlags.Instance, null, handler, null);
+				MethodInfo dragDrop = typeof(MainDialog).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance, null, handler, null);
+				DragEventArgs refused = Drop(Data("plan.xml"), "job.txt");
+				dragEnter.Invoke(dialog, new object[] { dialog, refused });
+				Assert.Equal(DragDropEffects.None, refused.Effect);
+
+				DragEventArgs drop = Drop(Data("plan.xml"), Data("surface.xml"));
+				dragEnter.Invoke(dialog, new object[] { dialog, drop });
+				Assert.Equal(DragDropEffects.Copy, drop.Effect);
+				dragDrop.Invoke(dialog, new object[] { dialog, drop });
+				dialog.Close();
+			}
+			JobCollection jobs = MainDialog.Model.JobCollection;
+			Assert.Equal(2, jobs.Count);
+			Assert.Equal(Job.JobType.Pla, jobs[0].Type);
+			Assert.Equal(Job.JobType.Dtm, jobs[1].Type);
+		}
+
+		static DragEventArgs Drop(params string[] files)
+		{
+			return new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 10, 10, DragDropEffects.Copy, DragDropEffects.None);
+		}
+
+		[Fact]
+		public void GraphicalSettingsAreKeptForTheNextStart()
+		{
+			// Settings go to a store of their own; no other settings object writes meanwhile.
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+			FieldInfo instance = typeof(ApplicationStorage).GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static);
+			string home = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+			string folder = Path.Combine(Path.GetTempPath(), "ViewerTests.settings");
+			try
+			{
+				Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+				instance.SetValue(null, null);
+				GraphicalSetting setting = new GraphicalSetting();
+				setting.ShowScale = false;
+				setting.GeometryProperties.XmlCgPoint.Visibility = DrawPropertyPoint.VisibilityFlags.ShowCode | DrawPropertyPoint.VisibilityFlags.ShowHeight;
+				setting.GeometryProperties.XmlAlignment.Visibility = DrawPropertySegment.VisibilityFlags.ShowChainageText;
+				setting.GeometryProperties.XmlParcel.Visibility = DrawPropertySegment.VisibilityFlags.Hide;
+				// The program writes the settings back when the object is finalized.
+				typeof(GraphicalSetting).GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly).Invoke(setting, null);
+				GC.SuppressFinalize(setting);
+
+				instance.SetValue(null, null);
+				GraphicalSetting read = new GraphicalSetting();
+				GC.SuppressFinalize(read);
+				Assert.False(read.ShowScale);
+				Assert.Equal(DrawPropertyPoint.VisibilityFlags.ShowCode | DrawPropertyPoint.VisibilityFlags.ShowHeight, read.GeometryProperties.XmlCgPoint.Visibility);
+				Assert.Equal(DrawPropertySegment.VisibilityFlags.ShowChainageText, read.GeometryProperties.XmlAlignment.Visibility);
+				Assert.Equal(DrawPropertySegment.VisibilityFlags.Hide, read.GeometryProperties.XmlParcel.Visibility);
+				Assert.Equal(DrawPropertySegment.Default.Visibility, read.GeometryProperties.XmlPlanFeature.Visibility);
+			}
+			finally
+			{
+				instance.SetValue(null, null);
+				Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+				if (Directory.Exists(folder))
+					Directory.Delete(folder, true);
+			}
+		}
+	}
+}
