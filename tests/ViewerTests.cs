@@ -148,37 +148,34 @@ namespace Tests
 		[Fact]
 		public void DroppedFilesReplaceTheJobs()
 		{
-			FieldInfo appModel = typeof(MainDialog).GetField("m_appModel", BindingFlags.NonPublic | BindingFlags.Static);
-			appModel.SetValue(null, new Model());
-			MainDialog.Model.JobCollection.Add();
-			MainDialog.Model.JobCollection[0].Filename = Data("stringlines.xml");
+			typeof(MainDialog).GetField("m_appModel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Model());
+			JobCollection jobs = MainDialog.Model.JobCollection;
+			jobs.Add();
+			jobs[0].Filename = Data("stringlines.xml");
 			using (MainDialog dialog = new MainDialog())
 			{
 				dialog.Show();
-				object drawCtl = typeof(MainDialog).GetField("drawCtl1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+				object drawCtl = typeof(MainDialog).GetField("drawCtl1", Private).GetValue(dialog);
 				GC.SuppressFinalize(((Viewer.DrawCtl.DrawCtl)drawCtl).GrephicalSetting);
-				Type[] handler = new Type[] { typeof(object), typeof(DragEventArgs) };
-				MethodInfo dragEnter = typeof(MainDialog).GetMethod("OnDragEnter", BindingFlags.NonPublic | BindingFlags.Instance, null, handler, null);
-				MethodInfo dragDrop = typeof(MainDialog).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance, null, handler, null);
-				DragEventArgs refused = Drop(Data("plan.xml"), "job.txt");
-				dragEnter.Invoke(dialog, new object[] { dialog, refused });
+				DragEventArgs refused = Drop(dialog, "OnDragEnter", Data("plan.xml"), "job.txt");
 				Assert.Equal(DragDropEffects.None, refused.Effect);
-
-				DragEventArgs drop = Drop(Data("plan.xml"), Data("surface.xml"));
-				dragEnter.Invoke(dialog, new object[] { dialog, drop });
+				DragEventArgs drop = Drop(dialog, "OnDragEnter", Data("plan.xml"), Data("surface.xml"));
 				Assert.Equal(DragDropEffects.Copy, drop.Effect);
-				dragDrop.Invoke(dialog, new object[] { dialog, drop });
-				dialog.Close();
+				Drop(dialog, "OnDragDrop", Data("plan.xml"), Data("surface.xml"));
 			}
-			JobCollection jobs = MainDialog.Model.JobCollection;
 			Assert.Equal(2, jobs.Count);
 			Assert.Equal(Job.JobType.Pla, jobs[0].Type);
 			Assert.Equal(Job.JobType.Dtm, jobs[1].Type);
 		}
 
-		static DragEventArgs Drop(params string[] files)
+		const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+		// The dialog's own drag handler, called with the dropped file names.
+		static DragEventArgs Drop(MainDialog dialog, string handler, params string[] files)
 		{
-			return new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 10, 10, DragDropEffects.Copy, DragDropEffects.None);
+			DragEventArgs e = new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 10, 10, DragDropEffects.Copy, DragDropEffects.None);
+			typeof(MainDialog).GetMethod(handler, Private, null, new Type[] { typeof(object), typeof(DragEventArgs) }, null).Invoke(dialog, new object[] { dialog, e });
+			return e;
 		}
 
 		[Fact]
@@ -200,7 +197,7 @@ namespace Tests
 				setting.GeometryProperties.XmlAlignment.Visibility = DrawPropertySegment.VisibilityFlags.ShowChainageText;
 				setting.GeometryProperties.XmlParcel.Visibility = DrawPropertySegment.VisibilityFlags.Hide;
 				// The program writes the settings back when the object is finalized.
-				typeof(GraphicalSetting).GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly).Invoke(setting, null);
+				typeof(GraphicalSetting).GetMethod("Finalize", Private | BindingFlags.DeclaredOnly).Invoke(setting, null);
 				GC.SuppressFinalize(setting);
 
 				instance.SetValue(null, null);
