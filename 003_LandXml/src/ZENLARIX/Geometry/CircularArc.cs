@@ -47,11 +47,6 @@ namespace ZENLARIX.Geometry
 			get { return m_PointStart; }
 		}
 
-		public Point3D PointEnd
-		{
-			get { return m_PointEnd; }
-		}
-
 		public double Length
 		{
 			get { return m_Radius > 0 ? m_Radius * Math.Abs(m_Sweep) : m_PointStart.Distance(m_PointEnd); }

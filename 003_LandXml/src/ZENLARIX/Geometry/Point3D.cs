@@ -19,11 +19,6 @@ namespace ZENLARIX.Geometry
 			m_X = x;
 			m_Y = y;
 		}
-
-		public Point3D(double x, double y, double z) : this(x, y)
-		{
-			m_Z = z;
-		}
 		#endregion
 
 		#region Properties

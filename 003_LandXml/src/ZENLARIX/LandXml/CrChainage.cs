@@ -63,13 +63,8 @@ namespace ZENLARIX.LandXml
 			foreach (object child in m_Children)
 			{
 				CrLayer layer = child as CrLayer;
-				if (layer != null && !m_CrossSects.LayersToExportCollection.Contains(layer.Name))
-					continue;
-				XmlElement element = child as XmlElement;
-				if (element != null)
-					element.Write(writer, method);
-				else
-					((XmlNode)child).WriteTo(writer);
+				if (layer == null || m_CrossSects.LayersToExportCollection.Contains(layer.Name))
+					WriteChild(writer, child, method);
 			}
 		}
 	}

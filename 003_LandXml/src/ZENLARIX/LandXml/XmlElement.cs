@@ -133,14 +133,14 @@ namespace ZENLARIX.LandXml
 
 		/// <summary>
 		/// Sets an attribute; an attribute that the element does not have is not added for a null
-		/// or empty value.
+		/// value.
 		/// </summary>
 		protected void SetAttribute(string name, string value)
 		{
 			int index = m_AttributeNames.IndexOf(name);
 			if (index >= 0)
 				m_AttributeValues[index] = value == null ? string.Empty : value;
-			else if (!string.IsNullOrEmpty(value))
+			else if (value != null)
 			{
 				m_AttributeNames.Add(name);
 				m_AttributeValues.Add(value);
@@ -196,13 +196,19 @@ namespace ZENLARIX.LandXml
 		protected virtual void WriteChildren(XmlTextWriter writer, WriteMethod method)
 		{
 			foreach (object child in m_Children)
-			{
-				XmlElement element = child as XmlElement;
-				if (element != null)
-					element.Write(writer, method);
-				else
-					((XmlNode)child).WriteTo(writer);
-			}
+				WriteChild(writer, child, method);
+		}
+
+		/// <summary>
+		/// Writes a modelled child, or a kept one as it was read.
+		/// </summary>
+		protected static void WriteChild(XmlTextWriter writer, object child, WriteMethod method)
+		{
+			XmlElement element = child as XmlElement;
+			if (element != null)
+				element.Write(writer, method);
+			else
+				((XmlNode)child).WriteTo(writer);
 		}
 		#endregion
 

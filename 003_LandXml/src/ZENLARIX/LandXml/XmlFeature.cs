@@ -120,14 +120,7 @@ namespace ZENLARIX.LandXml
 		public override void Write(XmlTextWriter writer, WriteMethod method)
 		{
 			if (GetAttribute("code") != null || !string.IsNullOrEmpty(m_Code))
-			{
-				SetAttribute("code", m_Code);
-				if (GetAttribute("code") == null)
-				{
-					m_AttributeNames.Add("code");
-					m_AttributeValues.Add(string.Empty);
-				}
-			}
+				SetAttribute("code", m_Code == null ? string.Empty : m_Code);
 			base.Write(writer, method);
 		}
 		#endregion

@@ -44,11 +44,6 @@ namespace ZENLARIX.LandXml
 		{
 			SetAttribute("label", m_Label);
 			SetAttribute("value", m_Value == null ? string.Empty : m_Value);
-			if (GetAttribute("value") == null)
-			{
-				m_AttributeNames.Add("value");
-				m_AttributeValues.Add(string.Empty);
-			}
 			base.Write(writer, method);
 		}
 	}
