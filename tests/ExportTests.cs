@@ -5,6 +5,11 @@ namespace Tests
 {
 	public class ExportTests
 	{
+		public ExportTests()
+		{
+			TemporarySettings.Use();
+		}
+
 		[Fact]
 		public void NextExportDialogShowsTheSavedChoices()
 		{

@@ -1,6 +1,6 @@
+using System.Collections;
 using System.IO;
-using System.Linq;
-using System.Xml.Linq;
+using System.Xml;
 using Viewer;
 using ZENLARIX.LandXml;
 using Xunit;
@@ -40,29 +40,46 @@ namespace Tests
 		static string Connections(Job job, int chainage, string layer)
 		{
 			CrConnections c = ((CrChainage)CrossSects(job).ChainageCollection[chainage]).GetLayer(layer).CrConnections;
-			return string.Join(" ", c.InterpolateCollection.Cast<CrVertexConnection>().Select(v => "I" + v.CrVertexBack.Name + "-" + v.CrVertexFront.Name)
-				.Concat(c.LinkCollection.Cast<CrVertexConnection>().Select(v => "L" + v.CrVertexBack.Name + "-" + v.CrVertexFront.Name))
-				.Concat(c.ContinueCollection.Cast<CrVertexConnection>().Select(v => "C" + v.CrVertexBack.Name)));
+			string text = "";
+			foreach (CrVertexConnection v in c.InterpolateCollection)
+				text += " I" + v.CrVertexBack.Name + "-" + v.CrVertexFront.Name;
+			foreach (CrVertexConnection v in c.LinkCollection)
+				text += " L" + v.CrVertexBack.Name + "-" + v.CrVertexFront.Name;
+			foreach (CrVertexConnection v in c.ContinueCollection)
+				text += " C" + v.CrVertexBack.Name;
+			return text.Trim();
 		}
 
-		static XDocument WithoutConnections(string file)
+		static XmlDocument Load(string file)
 		{
-			XDocument doc = XDocument.Load(file);
-			doc.Descendants().Where(e => e.Name.LocalName == "Feature" && (string)e.Attribute("code") == "Connections").Remove();
+			XmlDocument doc = new XmlDocument();
+			doc.Load(file);
 			return doc;
+		}
+
+		static string WithoutConnections(string file)
+		{
+			XmlDocument doc = Load(file);
+			XmlNodeList features = doc.GetElementsByTagName("Feature");
+			for (int i = features.Count - 1; i >= 0; i--)
+			{
+				if (features[i].Attributes["code"].Value == "Connections")
+					features[i].ParentNode.RemoveChild(features[i]);
+			}
+			return doc.DocumentElement.OuterXml;
 		}
 
 		[Fact]
 		public void UnchangedJobSavesEquivalentFile()
 		{
 			string saved = Saved(Open("data/save-stringlines.xml"));
-			Assert.True(XNode.DeepEquals(XDocument.Load("data/save-stringlines.xml"), XDocument.Load(saved)));
+			Assert.Equal(Load("data/save-stringlines.xml").DocumentElement.OuterXml, Load(saved).DocumentElement.OuterXml);
 
 			// The editor closed without changes still marks the cross sections modified.
 			Job job = Open("data/save-crosssections.xml");
 			job.ModifiedCollection.Add(CrossSects(job));
 			saved = Saved(job);
-			Assert.True(XNode.DeepEquals(WithoutConnections("data/save-crosssections.xml"), WithoutConnections(saved)));
+			Assert.Equal(WithoutConnections("data/save-crosssections.xml"), WithoutConnections(saved));
 			Job again = Open(saved);
 			Assert.Equal(Job.JobType.RoadCrossSection, again.Type);
 			Assert.Equal("IEL-EL IER-ER", Connections(again, 1, "Pavement"));
@@ -87,9 +104,15 @@ namespace Tests
 			manager.MoveStringLine("EL", "Road", "Ditch");
 			manager.GetLayer("Road").AddProperty(new XmlProperty("Centreline", "CL"));
 			job.ModifiedCollection.Add(feature);
+			// Layer "0" has no layer feature: Export and Save add an empty one.
+			job.LayerCollection["0"].IsEnable = false;
+			Saved(job, true);
 
 			Job again = Open(Saved(job));
-			Assert.Equal(new[] { "0", "Road", "Verge", "Ditch" }, again.LayerCollection.Cast<Layer>().Select(l => l.Name));
+			string names = "";
+			foreach (Layer layer in again.LayerCollection)
+				names += layer.Name + " ";
+			Assert.Equal("0 Road Verge Ditch ", names);
 			Assert.True(again.LayerCollection["Road"].IsEnable);
 			Assert.False(again.LayerCollection["Road"].GetXmlGeometry("CL").IsEnable);
 			Assert.Null(again.LayerCollection["Road"].GetXmlGeometry("EL"));
@@ -117,7 +140,7 @@ namespace Tests
 			job = Open("data/save-crosssections.xml");
 			job.LayerCollection["Kerb"].IsEnable = false;
 			Job again = Open(Saved(job, true));
-			Assert.Equal(new[] { "Pavement" }, CrossSects(again).LayerNameCollection.Cast<string>());
+			Assert.Equal(new ArrayList(new string[] { "Pavement" }), new ArrayList(CrossSects(again).LayerNameCollection));
 			Assert.Equal("IEL-EL IER-ER", Connections(again, 1, "Pavement"));
 		}
 
@@ -159,9 +182,9 @@ namespace Tests
 			Job job = Open("data/comment.xml");
 			job.LayerCollection["Road"].GetXmlGeometry("CL").IsEnable = false;
 			string saved = Saved(job);
-			XDocument doc = XDocument.Load(saved);
-			Assert.IsType<XComment>(doc.FirstNode);
-			Assert.Equal("LandXML", doc.Root.Name.LocalName);
+			XmlDocument doc = Load(saved);
+			Assert.IsType<XmlComment>(doc.FirstChild);
+			Assert.Equal("LandXML", doc.DocumentElement.LocalName);
 			Assert.False(Open(saved).LayerCollection["Road"].GetXmlGeometry("CL").IsEnable);
 		}
 	}

@@ -14,6 +14,11 @@ namespace Tests
 {
 	public class ViewerTests
 	{
+		public ViewerTests()
+		{
+			TemporarySettings.Use();
+		}
+
 		static string Data(string name)
 		{
 			return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
@@ -181,41 +186,26 @@ namespace Tests
 		[Fact]
 		public void GraphicalSettingsAreKeptForTheNextStart()
 		{
-			// Settings go to a store of their own; no other settings object writes meanwhile.
+			// No other settings object writes meanwhile.
 			GC.Collect();
 			GC.WaitForPendingFinalizers();
-			FieldInfo instance = typeof(ApplicationStorage).GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static);
-			string home = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-			string folder = Path.Combine(Path.GetTempPath(), "ViewerTests.settings");
-			try
-			{
-				Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
-				instance.SetValue(null, null);
-				GraphicalSetting setting = new GraphicalSetting();
-				setting.ShowScale = false;
-				setting.GeometryProperties.XmlCgPoint.Visibility = DrawPropertyPoint.VisibilityFlags.ShowCode | DrawPropertyPoint.VisibilityFlags.ShowHeight;
-				setting.GeometryProperties.XmlAlignment.Visibility = DrawPropertySegment.VisibilityFlags.ShowChainageText;
-				setting.GeometryProperties.XmlParcel.Visibility = DrawPropertySegment.VisibilityFlags.Hide;
-				// The program writes the settings back when the object is finalized.
-				typeof(GraphicalSetting).GetMethod("Finalize", Private | BindingFlags.DeclaredOnly).Invoke(setting, null);
-				GC.SuppressFinalize(setting);
+			GraphicalSetting setting = new GraphicalSetting();
+			setting.ShowScale = false;
+			setting.GeometryProperties.XmlCgPoint.Visibility = DrawPropertyPoint.VisibilityFlags.ShowCode | DrawPropertyPoint.VisibilityFlags.ShowHeight;
+			setting.GeometryProperties.XmlAlignment.Visibility = DrawPropertySegment.VisibilityFlags.ShowChainageText;
+			setting.GeometryProperties.XmlParcel.Visibility = DrawPropertySegment.VisibilityFlags.Hide;
+			// The program writes the settings back when the object is finalized.
+			typeof(GraphicalSetting).GetMethod("Finalize", Private | BindingFlags.DeclaredOnly).Invoke(setting, null);
+			GC.SuppressFinalize(setting);
 
-				instance.SetValue(null, null);
-				GraphicalSetting read = new GraphicalSetting();
-				GC.SuppressFinalize(read);
-				Assert.False(read.ShowScale);
-				Assert.Equal(DrawPropertyPoint.VisibilityFlags.ShowCode | DrawPropertyPoint.VisibilityFlags.ShowHeight, read.GeometryProperties.XmlCgPoint.Visibility);
-				Assert.Equal(DrawPropertySegment.VisibilityFlags.ShowChainageText, read.GeometryProperties.XmlAlignment.Visibility);
-				Assert.Equal(DrawPropertySegment.VisibilityFlags.Hide, read.GeometryProperties.XmlParcel.Visibility);
-				Assert.Equal(DrawPropertySegment.Default.Visibility, read.GeometryProperties.XmlPlanFeature.Visibility);
-			}
-			finally
-			{
-				instance.SetValue(null, null);
-				Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
-				if (Directory.Exists(folder))
-					Directory.Delete(folder, true);
-			}
+			TemporarySettings.Reload();
+			GraphicalSetting read = new GraphicalSetting();
+			GC.SuppressFinalize(read);
+			Assert.False(read.ShowScale);
+			Assert.Equal(DrawPropertyPoint.VisibilityFlags.ShowCode | DrawPropertyPoint.VisibilityFlags.ShowHeight, read.GeometryProperties.XmlCgPoint.Visibility);
+			Assert.Equal(DrawPropertySegment.VisibilityFlags.ShowChainageText, read.GeometryProperties.XmlAlignment.Visibility);
+			Assert.Equal(DrawPropertySegment.VisibilityFlags.Hide, read.GeometryProperties.XmlParcel.Visibility);
+			Assert.Equal(DrawPropertySegment.Default.Visibility, read.GeometryProperties.XmlPlanFeature.Visibility);
 		}
 	}
 }

@@ -739,9 +739,9 @@ namespace Editor
             switch (e.FormEventRaised)
             {
                 case LayersToolBox.LayersToolBoxEventArgs.FormEvent.Hide:
-                    // The drawing controls are invalidated one by one (under Mono, Invalidate(true)
-                    // on the form does not reach controls nested in panels), so the plan view and
-                    // the sections are redrawn with the layers as the box left them.
+                    // The drawing controls are invalidated one by one (the form's own Invalidate()
+                    // does not repaint its child controls), so the plan view and the sections are
+                    // redrawn with the layers as the box left them.
                     this.drawXYCtrl.Invalidate();
                     this.drawXZCtrl1.Invalidate();
                     this.drawXZCtrl2.Invalidate();

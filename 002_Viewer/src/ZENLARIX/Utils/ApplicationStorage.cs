@@ -12,7 +12,7 @@ namespace ZENLARIX.Utils
 	public class ApplicationStorage
 	{
 		#region Variables
-		private static ApplicationStorage s_Instance;
+		private static ApplicationStorage m_Instance;
 		private Hashtable m_Values;
 		private string m_FileName;
 		#endregion
@@ -38,9 +38,9 @@ namespace ZENLARIX.Utils
 
 		public static ApplicationStorage Instance()
 		{
-			if (s_Instance == null)
-				s_Instance = new ApplicationStorage();
-			return s_Instance;
+			if (m_Instance == null)
+				m_Instance = new ApplicationStorage();
+			return m_Instance;
 		}
 
 		/// <summary>

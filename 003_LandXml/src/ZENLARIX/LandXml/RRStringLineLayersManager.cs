@@ -55,16 +55,17 @@ namespace ZENLARIX.LandXml
 
 		#region Changes
 		/// <summary>
-		/// The layer feature of this name, or null.
+		/// The layer feature of this name; an empty one is added when there is none.
 		/// </summary>
 		public XmlFeature GetLayer(string layerName)
 		{
-			foreach (XmlFeature layer in m_Feature.XmlFeatureCollection)
+			XmlFeature layer = FindLayer(layerName);
+			if (layer == null)
 			{
-				if (layer.Code == layerName)
-					return layer;
+				layer = new XmlFeature(layerName);
+				m_Feature.AddFeature(layer);
 			}
-			return null;
+			return layer;
 		}
 
 		public void SetDisabled(XmlFeature layer, bool value)
@@ -73,12 +74,11 @@ namespace ZENLARIX.LandXml
 		}
 
 		/// <summary>
-		/// Moves the name from one layer's StrLns to the other's; the target layer is created
-		/// when it is missing.
+		/// Moves the name from one layer's StrLns to the other's (the target through GetLayer).
 		/// </summary>
 		public void MoveStringLine(string stringLineName, string fromLayerName, string toLayerName)
 		{
-			XmlFeature from = GetLayer(fromLayerName);
+			XmlFeature from = FindLayer(fromLayerName);
 			if (from != null)
 			{
 				ArrayList names = GetNames(from, "StrLns");
@@ -86,17 +86,25 @@ namespace ZENLARIX.LandXml
 				from.AddProperty(new XmlProperty("StrLns", string.Join(",", (string[])names.ToArray(typeof(string)))));
 			}
 			XmlFeature to = GetLayer(toLayerName);
-			if (to == null)
-			{
-				to = new XmlFeature(toLayerName);
-				m_Feature.AddFeature(to);
-			}
 			ArrayList toNames = GetNames(to, "StrLns");
 			if (!toNames.Contains(stringLineName))
 				toNames.Add(stringLineName);
 			to.AddProperty(new XmlProperty("StrLns", string.Join(",", (string[])toNames.ToArray(typeof(string)))));
 		}
 		#endregion
+
+		/// <summary>
+		/// The layer feature of this name, or null.
+		/// </summary>
+		private XmlFeature FindLayer(string layerName)
+		{
+			foreach (XmlFeature layer in m_Feature.XmlFeatureCollection)
+			{
+				if (layer.Code == layerName)
+					return layer;
+			}
+			return null;
+		}
 
 		private static ArrayList GetNames(XmlFeature layer, string label)
 		{

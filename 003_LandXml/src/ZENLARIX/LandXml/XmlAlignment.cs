@@ -94,14 +94,12 @@ namespace ZENLARIX.LandXml
 				coordGeom.Draw(g, properties);
 				if (alignment.Has(DrawPropertySegment.VisibilityFlags.ShowChainageText))
 				{
-					foreach (XmlGeometry element in coordGeom.GeometryCollection)
+					double[] stations = coordGeom.Stations();
+					for (int i = 0; i < stations.Length; i++)
 					{
-						XmlLine line = element as XmlLine;
-						XmlCurve curve = element as XmlCurve;
-						double station = line != null ? line.StaStart : curve.StaStart;
-						Point3D start = line != null ? line.Geometry.PointStart : curve.Geometry.PointStart;
-						if (!double.IsNaN(station))
-							properties.DrawText(g, station.ToString("0.000", CultureInfo.InvariantCulture), properties.ToScreen(start), 1);
+						XmlLine line = coordGeom.GeometryCollection[i] as XmlLine;
+						Point3D start = line != null ? line.Geometry.PointStart : ((XmlCurve)coordGeom.GeometryCollection[i]).Geometry.PointStart;
+						properties.DrawText(g, stations[i].ToString("0.000", CultureInfo.InvariantCulture), properties.ToScreen(start), 1);
 					}
 				}
 			}

@@ -100,7 +100,7 @@ namespace ZENLARIX.LandXml
 		/// Station at the start of each element: its own where it is given, else the end of the
 		/// one before.
 		/// </summary>
-		private double[] Stations()
+		internal double[] Stations()
 		{
 			double[] stations = new double[m_GeometryCollection.Count];
 			double station = m_StaStart;

@@ -57,17 +57,6 @@ namespace ZENLARIX.LandXml
 			for (int i = 0; i <= count; i++)
 				points[i] = properties.ToScreen(m_Geometry.PointAt(length * i / count, 0));
 			g.DrawLines(properties.CurrentPen, points);
-			DrawSymbolStart(g, properties, m_Geometry.PointStart);
-		}
-
-		internal static void DrawSymbolStart(Graphics g, XmlDrawProperties properties, Point3D point)
-		{
-			DrawPropertySegment segments = properties.Segments;
-			if (segments != null && segments.Has(DrawPropertySegment.VisibilityFlags.ShowSymbolStart))
-			{
-				PointF p = properties.ToScreen(point);
-				MakeIcons.DrawIcon(g, segments.SymbolStart, (int)p.X, (int)p.Y, properties.CurrentPen);
-			}
 		}
 
 		internal override RectangleD GetBoundRect()

@@ -11,7 +11,7 @@ namespace ZENLARIX.LandXml
 	public class XmlDrawProperties : IDisposable
 	{
 		#region Variables
-		private static Font s_Font = new Font(FontFamily.GenericSansSerif, 8);
+		private static Font m_Font = new Font(FontFamily.GenericSansSerif, 8);
 
 		private TransformX m_TransformX;
 		private TransformY m_TransformY;
@@ -70,7 +70,7 @@ namespace ZENLARIX.LandXml
 		}
 
 		/// <summary>
-		/// Lines and curves drawn on their own (start symbol only).
+		/// Lines and curves drawn on their own; hidden unless a caller shows them.
 		/// </summary>
 		public DrawPropertySegment Segments
 		{
@@ -125,7 +125,7 @@ namespace ZENLARIX.LandXml
 		{
 			if (string.IsNullOrEmpty(text))
 				return;
-			g.DrawString(text, s_Font, Brushes.Black, point.X + 4, point.Y + 2 + line * s_Font.Height);
+			g.DrawString(text, m_Font, Brushes.Black, point.X + 4, point.Y + 2 + line * m_Font.Height);
 		}
 		#endregion
 

@@ -22,7 +22,7 @@ namespace ZENLARIX.LandXml
 		#endregion
 
 		#region Variables
-		private static XmlDocument s_Document = new XmlDocument();
+		private static XmlDocument m_Document = new XmlDocument();
 
 		private int m_LineNumber;
 		private int m_LinePosition;
@@ -97,7 +97,7 @@ namespace ZENLARIX.LandXml
 						}
 						else
 						{
-							m_Children.Add(s_Document.ReadNode(reader));
+							m_Children.Add(m_Document.ReadNode(reader));
 						}
 						break;
 					case XmlNodeType.Text:
@@ -110,7 +110,7 @@ namespace ZENLARIX.LandXml
 						reader.Read();
 						break;
 					default:
-						m_Children.Add(s_Document.ReadNode(reader));
+						m_Children.Add(m_Document.ReadNode(reader));
 						break;
 				}
 			}

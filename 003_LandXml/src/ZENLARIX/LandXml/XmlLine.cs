@@ -49,7 +49,6 @@ namespace ZENLARIX.LandXml
 		public override void Draw(Graphics g, XmlDrawProperties properties)
 		{
 			g.DrawLine(properties.CurrentPen, properties.ToScreen(m_Geometry.PointStart), properties.ToScreen(m_Geometry.PointEnd));
-			XmlCurve.DrawSymbolStart(g, properties, m_Geometry.PointStart);
 		}
 
 		internal override RectangleD GetBoundRect()
