@@ -7,7 +7,6 @@ using Viewer;
 using ZENLARIX.Controls;
 using ZENLARIX.Geometry;
 using ZENLARIX.LandXml;
-using ZENLARIX.Utils;
 using Xunit;
 
 namespace Tests
