@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Editor;
 using ZENLARIX.Geometry;
@@ -224,11 +225,15 @@ namespace Tests
 		[Fact]
 		public void ViewFitKeepsTheWholeWorldRectangle()
 		{
-			// 20 by 10 in a 4:1 panel widens to 40 by 10; the plan view (fixed Y, rows 50..350
-			// downwards) keeps its rows and its width.
+			// 20 by 10 in a 4:1 panel widens to 40 by 10, and to 80 by 10 in an 8:1 panel; a panel
+			// without height keeps the world. The plan view (fixed Y, rows 50..350 downwards)
+			// keeps its rows and its width.
 			PanelDraw panel = new PanelDraw(new System.Drawing.Rectangle(0, 0, 400, 100));
 			panel.ResizeWorld(new RectangleD(0, 20, 10, 0));
 			Assert.Equal(new double[] { -10, 30, 10, 0 }, new double[] { panel.PanelWorld.Left, panel.PanelWorld.Right, panel.PanelWorld.Top, panel.PanelWorld.Bottom });
+			panel.ResizePix(new System.Drawing.Rectangle(0, 0, 800, 0));
+			panel.ResizePix(new System.Drawing.Rectangle(0, 0, 800, 100));
+			Assert.Equal(new double[] { -30, 50, 10, 0 }, new double[] { panel.AxisX.Min, panel.AxisX.Max, panel.AxisY.Max, panel.AxisY.Min });
 			panel.IsAxisYFixed = true;
 			panel.ResizeWorld(new RectangleD(0, 20, 50, 350));
 			Assert.Equal(new double[] { 0, 20, 50, 350 }, new double[] { panel.PanelWorld.Left, panel.PanelWorld.Right, panel.PanelWorld.Top, panel.PanelWorld.Bottom });
@@ -237,7 +242,7 @@ namespace Tests
 		[Fact]
 		public void ChainageAndChainageNextStep()
 		{
-			OpenEditor();
+			XmlCrossSects cs = OpenEditor();
 			Assert.True(m_Ctrl.Chainage(140));
 			m_Ctrl.UpdateControls();
 			Assert.Equal(150, m_XZ[0].CrChainage.Chainage);
@@ -256,6 +261,50 @@ namespace Tests
 			m_Ctrl.Chainage(150);
 			Assert.True(m_Ctrl.ChainageNext());
 			Assert.Equal(200, m_XZ[0].CrChainage.Chainage);
+			// An alignment with a single section shows it as the last one.
+			cs.ChainageCollection.RemoveRange(1, 4);
+			m_Ctrl.ChainageLast();
+			Assert.Equal(110, m_XZ[0].CrChainage.Chainage);
+		}
+
+		[Fact]
+		public void LayerBoxButtonsReachTheLayersAtOnce()
+		{
+			ArrayList items = new ArrayList();
+			items.Add(new Editor.Layer("Pavement"));
+			items.Add(new Editor.Layer("Subgrade"));
+			using (LayersToolBox box = new LayersToolBox())
+			{
+				box.Items = items;
+				box.Show();
+				// Five controls a row: show, join, solo, colour, name.
+				Control.ControlCollection buttons = box.Controls[0].Controls;
+				((Button)buttons[1]).PerformClick();
+				((Button)buttons[5]).PerformClick();
+				Assert.Equal(new object[] { 0 }, box.CheckedIndices.ToArray());
+				// Solo on and off again gives back the states the buttons set.
+				((Button)buttons[2]).PerformClick();
+				((Button)buttons[2]).PerformClick();
+				Assert.False(((Editor.Layer)items[0]).JoinSides);
+				Assert.False(((Editor.Layer)items[1]).IsVisible);
+			}
+		}
+
+		[Fact]
+		public void LayerBoxOpenedAgainAfterItWasClosedListsTheLayers()
+		{
+			Model.Instance.Clear();
+			using (ConnectionEditorDlg dialog = new ConnectionEditorDlg(Parse(), double.NaN))
+			{
+				dialog.Show();
+				Model.Instance.LayersCtrl.Dispose();
+				ToolStripButton layers = (ToolStripButton)typeof(ConnectionEditorDlg).GetField("tsLayers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+				layers.Checked = true;
+				typeof(ConnectionEditorDlg).GetMethod("tsLayers_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { layers, EventArgs.Empty });
+				Assert.False(Model.Instance.LayersCtrl.IsDisposed);
+				Assert.Equal(2, Model.Instance.LayersCtrl.Items.Count);
+				Model.Instance.LayersCtrl.Dispose();
+			}
 		}
 	}
 }

@@ -175,6 +175,12 @@ namespace Editor
 			set
 			{
 				this.m_Collection = value;
+				// The old rows are released, and the tooltip lets go of them.
+				for(int i = this.panelList.Controls.Count - 1; i >= 0; i--)
+				{
+					this.toolTip.SetToolTip(this.panelList.Controls[i], null);
+					this.panelList.Controls[i].Dispose();
+				}
 				this.panelList.Controls.Clear();
 				// The saved states belong to the old collection, so they are cleared before
 				// StoreLastStatus runs again for the new layers.
@@ -383,6 +389,7 @@ namespace Editor
 					{// mostro/nascondo
 						btnControl.ImageIndex = (btnControl.ImageIndex == (int)ImageIndex.Hide ? 
 													(int)ImageIndex.Visible : (int)ImageIndex.Hide);
+						this.UpdateCollection();
 						if(this.EventHandler != null)
 							this.EventHandler(this, new LayersToolBoxEventArgs(LayersToolBoxEventArgs.Button.Visible));
 					}
@@ -390,6 +397,7 @@ namespace Editor
 					{// abilito/disabilito
 						btnControl.ImageIndex = (btnControl.ImageIndex == (int)ImageIndex.Disable ? 
 													(int)ImageIndex.Enable : (int)ImageIndex.Disable);
+						this.UpdateCollection();
 						if(this.EventHandler != null)
 							this.EventHandler(this, new LayersToolBoxEventArgs(LayersToolBoxEventArgs.Button.Enable));
 					}
@@ -471,6 +479,7 @@ namespace Editor
 						dlg.Color  = btnControl.BackColor;
 						dlg.ShowDialog(this);
 						btnControl.BackColor  = dlg.Color;
+						dlg.Dispose();
 						m_IsRunningSub        = false;
 						// A colour change raises no event. The new colour is only pushed into the
 						// layer.

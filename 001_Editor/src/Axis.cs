@@ -118,11 +118,11 @@ namespace Editor
 
         /// <summary>
         /// Scale = world span / pixel span; for example 0..50 world over 0..500 pixels gives 0.1.
-        /// Equal pixel bounds divide by zero.
+        /// Equal pixel bounds keep the last scale.
         /// </summary>
         public double ComputeScale()
         {
-            if (m_MaxPix - m_MinPix >= float.MinValue)
+            if (m_MaxPix - m_MinPix != 0)
             {
                 m_Scale = (m_Max - m_Min) / (m_MaxPix - m_MinPix);
             }

@@ -830,6 +830,12 @@ namespace Editor
                     this.layerDialog = new LayersToolBox();
                     this.layerDialog.HeightMax = 300;
                     this.layerDialog.EventHandler += new LayersToolBox.LayersToolBoxEventHandler(layerDialog_OnEvent);
+                    // The new toolbox takes over the layers and the model's reference.
+                    if (Model.Instance.LayersCtrl != null)
+                    {
+                        this.layerDialog.Items = Model.Instance.LayersCtrl.Items;
+                        Model.Instance.LayersCtrl = this.layerDialog;
+                    }
                 }
                 // Opens the toolbox just below the Layers button, converted to screen coordinates.
                 this.layerDialog.Location = this.PointToScreen(new Point(tsLayers.Bounds.Left, tsLayers.Bounds.Bottom));

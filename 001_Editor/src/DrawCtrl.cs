@@ -493,6 +493,7 @@ namespace Editor
 			Pen p = new Pen(Brushes.BurlyWood);
 			p.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
 			g.DrawLine(p, x0, 0, x0, m_Panel.AxisY.MaxPix);
+			p.Dispose();
 		}
 
 		private void hScrollBar_Scroll(object sender, ScrollEventArgs e)

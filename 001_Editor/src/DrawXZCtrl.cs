@@ -181,7 +181,8 @@ namespace Editor
 							// when the layer allows JoinSides. Zero counts as its own side.
 							if (layer.JoinSides || Math.Sign(LayerVtx.Offset) == Math.Sign(sidePrev))
 							{
-								g.DrawLine(layer.Pen, xPrev, yPrev, x, y);
+								using (Pen pen = layer.Pen)
+									g.DrawLine(pen, xPrev, yPrev, x, y);
 							}
 						}
 						xPrev = x;

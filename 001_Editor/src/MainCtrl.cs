@@ -225,8 +225,8 @@ namespace Editor
 				return;
 
 			// Puts the last two chainages in controls 1 and 2; control 3 is then emptied by
-			// UpdateControls. With fewer than two chainages this index becomes negative.
-			m_ChainageIdx = m_XmlAlignment.CrossSects.ChainageCollection.Count - 2;
+			// UpdateControls. A single chainage goes into control 1.
+			m_ChainageIdx = Math.Max(0, m_XmlAlignment.CrossSects.ChainageCollection.Count - 2);
 			UpdateControls();
 		}
 		/* Show the first chainages. */
@@ -272,7 +272,9 @@ namespace Editor
 			if (m_XmlAlignment == null)
 				return;
 
-			// Each call creates a new timer; a timer from an earlier Play is not stopped here.
+			// Each call creates a new timer; a timer from an earlier Play is stopped and released.
+			if (m_Timer != null)
+				m_Timer.Dispose();
 			m_Timer = new Timer();
 			m_Timer.Interval = presentationTime;
 			m_Timer.Tick += new EventHandler(OnTimedEvent);
@@ -460,16 +462,14 @@ namespace Editor
 					}
 					else if (sender == m_SelectVertexCtrl2)
 					{
-						Chainage(e.Chainage);
 						//Wenn zweites chainageArea selektiert wird, wird automatisch die Chainage auch ins erste chainageArea gesprungen, da mann dort Connecten möchte.
-						if(m_ChainageIdx >= 1)
+						if(Chainage(e.Chainage) && m_ChainageIdx >= 1)
 							m_ChainageIdx--;
 					}
 					else if (sender == m_SelectVertexCtrl3)
 					{
-						Chainage(e.Chainage);
 						//Wenn drittes chainageArea selektiert wird, wird automatisch die Chainage auch ins erste chainageArea gesprungen, da mann dort Connecten möchte.
-						if (m_ChainageIdx >= 2)
+						if (Chainage(e.Chainage) && m_ChainageIdx >= 2)
 							m_ChainageIdx-=2;
 					}
 					break;

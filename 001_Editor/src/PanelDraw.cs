@@ -100,6 +100,10 @@ namespace Editor
 		// ------------------- OPERATIONS -------------------------
 		public void ResizePix(Rectangle rect)
 		{
+			// A panel without width or height (a minimized window) gives no ratio; the world
+			// range is kept for the next real size.
+			if (rect.Width <= 0 || rect.Height <= 0)
+				return;
 			SetPanelPix(rect);
 			m_RatioPix = (double)rect.Width/(double)rect.Height;
 
@@ -113,9 +117,9 @@ namespace Editor
 			// take the greatest WorlAxis (X or Y ) for calculate the coef
 			double worldWidth = Math.Abs(this.AxisX.Max - this.AxisX.Min);
 			double worldHeight = Math.Abs(this.AxisY.Max- this.AxisY.Min);
-			// Only the shorter world axis is stretched, so the longer one keeps its full range and
-			// nothing is clipped.
-			if ( worldWidth >  worldHeight)
+			// Only the world axis that is short of the pixel aspect is stretched, so the other one
+			// keeps its full range and nothing is clipped.
+			if ( worldWidth >  worldHeight*this.RatioPix)
 			{
 				double newWorldHeight = worldWidth/this.RatioPix;
 				this.AxisY.Min -= (newWorldHeight - worldHeight)*0.5;
