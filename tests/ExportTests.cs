@@ -1,3 +1,6 @@
+using System;
+using System.ComponentModel;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -31,6 +34,26 @@ namespace Tests
 				Assert.Equal(flag, ((CheckBox)Find(form, "chkAllowChGreater")).Checked);
 				Assert.Equal("0.05", Find(form, "mtxToleranceH").Text);
 				Assert.Equal("0.002", Find(form, "mtxToleranceV").Text);
+			}
+		}
+
+		[Fact]
+		public void AnotherJobNameAsksAgainAndAnIncompleteToleranceIsRefused()
+		{
+			using (Viewer.Export form = new Viewer.Export("road.xml"))
+			{
+				// Browsing to an existing job lets OK replace it, until another name is typed.
+				Find(form, "txtJobName").Text = "Job1";
+				FieldInfo overwrite = typeof(Viewer.Export).GetField("m_Overwrite", BindingFlags.NonPublic | BindingFlags.Instance);
+				overwrite.SetValue(form, true);
+				Find(form, "txtJobName").Text = "Job2";
+				Assert.False((bool)overwrite.GetValue(form));
+
+				Control tolerance = Find(form, "mtxToleranceH");
+				tolerance.Text = "";
+				CancelEventArgs e = new CancelEventArgs();
+				typeof(Viewer.Export).GetMethod("mtxTolerance_Validating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { tolerance, e });
+				Assert.True(e.Cancel);
 			}
 		}
 

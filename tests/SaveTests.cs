@@ -177,6 +177,17 @@ namespace Tests
 		}
 
 		[Fact]
+		public void RoadWithoutLayersFeatureSavesWhole()
+		{
+			string text = File.ReadAllText("data/comment.xml");
+			int start = text.IndexOf("  <Feature code=\"RR Stringline Layers\">");
+			string plain = Path.GetTempFileName();
+			File.WriteAllText(plain, text.Remove(start, text.IndexOf(" </Alignments>") - start));
+			string saved = Saved(Open(plain));
+			Assert.Equal(Load(plain).DocumentElement.OuterXml, Load(saved).DocumentElement.OuterXml);
+		}
+
+		[Fact]
 		public void CommentBeforeRootSavesWhole()
 		{
 			Job job = Open("data/comment.xml");

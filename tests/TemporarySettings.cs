@@ -15,7 +15,7 @@ namespace Tests
 
 		/// <summary>
 		/// Starts the run on an empty folder, kept for the rest of the run: the program writes
-		/// its settings again when they are finalized.
+		/// its settings again whenever a drawing closes.
 		/// </summary>
 		public static void Use()
 		{

@@ -108,8 +108,13 @@ namespace Tests
 				box.Collection = job.LayerCollection;
 				box.Show();
 				Control.ControlCollection buttons = box.Controls[0].Controls;
-				((Button)buttons[3 * 4]).PerformClick();
 				((Button)buttons[2 * 4 + 1]).PerformClick();
+				// "Select all Layers" shows every layer and keeps the enable states.
+				typeof(VisibleEnableToolBox).GetMethod("mnuSelectLayers_Click", Private).Invoke(box, new object[] { box, EventArgs.Empty });
+				((Button)buttons[3 * 4]).PerformClick();
+				// Solo on and off again gives back the states the buttons set.
+				((Button)buttons[1 * 4 + 2]).PerformClick();
+				((Button)buttons[1 * 4 + 2]).PerformClick();
 				box.Hide();
 			}
 			Assert.False(job.LayerCollection["Lots"].IsVisible);
@@ -122,7 +127,6 @@ namespace Tests
 			panel.AxisX.ComputeScale();
 			panel.AxisY.ComputeScale();
 			GraphicalSetting setting = new GraphicalSetting();
-			GC.SuppressFinalize(setting);
 			setting.PanelDraw = panel;
 			setting.GeometryProperties.TransformX = new TransformX(panel.AxisX.World2Screen);
 			setting.GeometryProperties.TransformY = new TransformY(panel.AxisY.World2Screen);
@@ -150,6 +154,57 @@ namespace Tests
 		}
 
 		[Fact]
+		public void StartMakesAJobOfEachFile()
+		{
+			// A file without a flag, as when it is opened by association, and two flagged files.
+			Start(Data("plan.xml"));
+			Assert.Single(MainDialog.Model.JobCollection);
+			Assert.Equal(Job.JobType.Pla, MainDialog.Model.JobCollection[0].Type);
+			Start("--pla", Data("plan.xml"), "--dtm", Data("surface.xml"));
+			Assert.Equal(2, MainDialog.Model.JobCollection.Count);
+			Assert.Equal(Job.JobType.Dtm, MainDialog.Model.JobCollection[1].Type);
+
+			// Without a job, Save and Export do nothing.
+			typeof(MainDialog).GetField("m_appModel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Model());
+			using (MainDialog dialog = new MainDialog())
+			{
+				dialog.Show();
+				typeof(MainDialog).GetMethod("tsSave_Click", Private).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+				typeof(MainDialog).GetMethod("tsExport_Click", Private).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+			}
+		}
+
+		/// <summary>The program's Main, its window closed as soon as it runs.</summary>
+		static void Start(params string[] args)
+		{
+			Timer close = new Timer();
+			close.Interval = 300;
+			close.Tick += new EventHandler(CloseForms);
+			close.Start();
+			typeof(MainDialog).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
+			close.Dispose();
+		}
+
+		static void CloseForms(object sender, EventArgs e)
+		{
+			for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+				Application.OpenForms[i].Close();
+		}
+
+		[Fact]
+		public void ViewFitKeepsTheWholeWorldRectangle()
+		{
+			// 20 by 10 in a 4:1 panel widens to 40 by 10, and to 80 by 10 in an 8:1 panel; a panel
+			// without height keeps the world.
+			PanelDraw panel = new PanelDraw(new Rectangle(0, 0, 400, 100));
+			panel.ResizeWorld(new RectangleD(0, 20, 10, 0));
+			Assert.Equal(new double[] { -10, 30, 10, 0 }, new double[] { panel.AxisX.Min, panel.AxisX.Max, panel.AxisY.Max, panel.AxisY.Min });
+			panel.ResizePix(new Rectangle(0, 0, 800, 0));
+			panel.ResizePix(new Rectangle(0, 0, 800, 100));
+			Assert.Equal(new double[] { -30, 50, 10, 0 }, new double[] { panel.AxisX.Min, panel.AxisX.Max, panel.AxisY.Max, panel.AxisY.Min });
+		}
+
+		[Fact]
 		public void DroppedFilesReplaceTheJobs()
 		{
 			typeof(MainDialog).GetField("m_appModel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Model());
@@ -159,8 +214,6 @@ namespace Tests
 			using (MainDialog dialog = new MainDialog())
 			{
 				dialog.Show();
-				object drawCtl = typeof(MainDialog).GetField("drawCtl1", Private).GetValue(dialog);
-				GC.SuppressFinalize(((Viewer.DrawCtl.DrawCtl)drawCtl).GrephicalSetting);
 				DragEventArgs refused = Drop(dialog, "OnDragEnter", Data("plan.xml"), "job.txt");
 				Assert.Equal(DragDropEffects.None, refused.Effect);
 				DragEventArgs drop = Drop(dialog, "OnDragEnter", Data("plan.xml"), Data("surface.xml"));
@@ -185,21 +238,16 @@ namespace Tests
 		[Fact]
 		public void GraphicalSettingsAreKeptForTheNextStart()
 		{
-			// No other settings object writes meanwhile.
-			GC.Collect();
-			GC.WaitForPendingFinalizers();
 			GraphicalSetting setting = new GraphicalSetting();
 			setting.ShowScale = false;
 			setting.GeometryProperties.XmlCgPoint.Visibility = DrawPropertyPoint.VisibilityFlags.ShowCode | DrawPropertyPoint.VisibilityFlags.ShowHeight;
 			setting.GeometryProperties.XmlAlignment.Visibility = DrawPropertySegment.VisibilityFlags.ShowChainageText;
 			setting.GeometryProperties.XmlParcel.Visibility = DrawPropertySegment.VisibilityFlags.Hide;
-			// The program writes the settings back when the object is finalized.
-			typeof(GraphicalSetting).GetMethod("Finalize", Private | BindingFlags.DeclaredOnly).Invoke(setting, null);
-			GC.SuppressFinalize(setting);
+			// The drawing writes its settings back when it closes.
+			setting.Dispose();
 
 			TemporarySettings.Reload();
 			GraphicalSetting read = new GraphicalSetting();
-			GC.SuppressFinalize(read);
 			Assert.False(read.ShowScale);
 			Assert.Equal(DrawPropertyPoint.VisibilityFlags.ShowCode | DrawPropertyPoint.VisibilityFlags.ShowHeight, read.GeometryProperties.XmlCgPoint.Visibility);
 			Assert.Equal(DrawPropertySegment.VisibilityFlags.ShowChainageText, read.GeometryProperties.XmlAlignment.Visibility);

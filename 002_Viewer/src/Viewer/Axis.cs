@@ -51,9 +51,8 @@ namespace Viewer
 		//---------------------------------------------------------
 		public double ComputeScale()
 		{
-			// Any float difference is at least float.MinValue, so this test always passes and a
-			// zero pixel span gives an infinite or NaN scale.
-			if (m_MaxPix - m_MinPix >= float.MinValue)
+			// A zero pixel span keeps the last scale.
+			if (m_MaxPix - m_MinPix != 0)
 			{
 				// World units per pixel, e.g. 0 to 500 over 1000 pixels gives 0.5.
 				m_Scale = (m_Max - m_Min) / (m_MaxPix - m_MinPix);

@@ -418,7 +418,8 @@ namespace Viewer
 				lblLocation.Text = System.IO.Path.GetDirectoryName(filename);
 				Validate();
 				// The native browse result has no extension, so ".XCF" is appended to test for an
-				// existing job. A true flag here makes OK skip the replace prompt.
+				// existing job. A true flag here makes OK skip the replace prompt, until the name
+				// is changed.
 				if (System.IO.File.Exists(filename + ".XCF"))
 					m_Overwrite = true;
 				else
@@ -428,6 +429,8 @@ namespace Viewer
 
 		private void txtJobName_OnTextChanged(object sender, System.EventArgs e)
 		{
+			// Another name is another job: OK asks again before replacing it.
+			m_Overwrite = false;
 			Validate();
 		}
 
@@ -516,9 +519,9 @@ namespace Viewer
 			System.Windows.Forms.MaskedTextBox txt = sender as System.Windows.Forms.MaskedTextBox;
 			if (txt == null)
 				return;
-			// Cancelling keeps focus in the box, so a zero tolerance cannot be left.
-			Double d = XmlConvert.ToDouble(txt.Text);
-			if (d <= 0)
+			// Cancelling keeps focus in the box, so a zero or incomplete tolerance cannot be left.
+			Double d;
+			if (!Double.TryParse(txt.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d) || d <= 0)
 			{
 				e.Cancel = true;
 			}

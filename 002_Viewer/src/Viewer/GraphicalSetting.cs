@@ -113,10 +113,11 @@ namespace Viewer
 		}
 
 		/// <summary>
-		/// Writes the current scale and visibility flags back to storage and saves, whenever the
-		/// finalizer runs.
+		/// Writes the current scale and visibility flags back to storage and saves, then releases
+		/// the draw properties. The drawing disposes its settings when it closes; the previews'
+		/// own settings are never disposed, so they never write.
 		/// </summary>
-		~GraphicalSetting()
+		public void Dispose()
 		{
 			ApplicationStorage storage = ApplicationStorage.Instance();
 			storage[SCALE] = m_ShowScale;
@@ -125,14 +126,7 @@ namespace Viewer
 			storage[PARCEL] = m_GeomProp.XmlParcel.Visibility;
 			storage[ALIGNMENT] = m_GeomProp.XmlAlignment.Visibility;
 			storage.Save();
-		}
 
-		/// <summary>
-		/// Releases only the draw properties; the settings write-back happens in the finalizer, not
-		/// here.
-		/// </summary>
-		public void Dispose()
-		{
 			if( m_GeomProp != null )
 				m_GeomProp.Dispose();
 		}

@@ -109,9 +109,11 @@ namespace Viewer
 		{
 			Cursor.Current = Cursors.WaitCursor;
 
-			// Returns before the cursor is put back, so an empty file name leaves the wait cursor
-			// showing.
-			if (m_sFilename.Length <= 0) return false;
+			if (m_sFilename.Length <= 0)
+			{
+				Cursor.Current = Cursors.Default;
+				return false;
+			}
 
 			ParserLandXML parserLandXML = new ParserLandXML(m_sFilename, m_LayerCollection);
 			bool retVal = parserLandXML.Parse();
@@ -209,6 +211,8 @@ namespace Viewer
 			// What is added for this export goes into a collection of its own, beside the job's
 			// changes, so that a later Save or Export does not write it again out of date.
 			ModifiedCollection modifiedCollection = new ModifiedCollection();
+			// Alignments switched off for this export only; they are switched on again after it.
+			System.Collections.ArrayList switchedOff = new System.Collections.ArrayList();
 			switch (m_Type)
 			{
 				case Job.JobType.RoadCrossSection:
@@ -239,6 +243,8 @@ namespace Viewer
 									{
 										// Every alignment of a disabled layer is switched off and
 										// written, whatever its own state was.
+										if (alignment.IsEnable)
+											switchedOff.Add(alignment);
 										alignment.IsEnable = false;
 										modifiedCollection.Add(alignment);
 									}
@@ -260,6 +266,8 @@ namespace Viewer
 			// Exports use DoNotParse while Save uses DoParse, both on the job's changes.
 			modifiedCollection.AddRange(ModifiedCollection);
 			bool retVal = updateLandXml.Parse(modifiedCollection, progressBar, XmlElement.WriteMethod.DoNotParse);
+			foreach (XmlAlignment alignment in switchedOff)
+				alignment.IsEnable = true;
 			Cursor.Current = Cursors.Default;
 			return retVal;
 		}
@@ -289,8 +297,9 @@ namespace Viewer
 
 				case Job.JobType.RoadStringLines:
 					XmlFeature layerFeature = GetLayersFeature();
-					// Returns without restoring the cursor and without writing anything.
-					if (layerFeature == null) return false;
+					// Without the "RR Stringline Layers" feature there are no layer states to
+					// write, and the file is written with the job's changes alone.
+					if (layerFeature == null) break;
 					RRStringLineLayersManager mananger = new RRStringLineLayersManager(layerFeature);
 
 					foreach (Layer parentLayer in LayerCollection)

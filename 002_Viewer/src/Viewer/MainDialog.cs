@@ -539,6 +539,9 @@ namespace Viewer
         void tsExport_Click(object sender, EventArgs e)
         {
             JobCollection jc = m_appModel.JobCollection;
+            // With no job loaded there is nothing to export.
+            if (jc.Count == 0)
+                return;
             // The first job's file is copied to a temp file, and every job exports into that one
             // copy.
             String tempFile = jc[0].Filename;
@@ -569,6 +572,9 @@ namespace Viewer
         void tsSave_Click(object sender, EventArgs e)
         {
             JobCollection jc = m_appModel.JobCollection;
+            // With no job loaded there is nothing to save.
+            if (jc.Count == 0)
+                return;
             String tempFile = jc[0].Filename;
             
             // The jobs write into this temp copy, which then replaces the chosen file, so saving
@@ -589,11 +595,15 @@ namespace Viewer
                 File.Delete(filename);
                 return;
             }
+            // A save that stopped on an error leaves the chosen file as it was.
+            bool saved = true;
             foreach (Job job in jc)
             {
-                job.Save( filename, tsProgressBar);
+                if (!job.Save( filename, tsProgressBar))
+                    saved = false;
             }
-            File.Copy(filename, saveFileDialog1.FileName, true);
+            if (saved)
+                File.Copy(filename, saveFileDialog1.FileName, true);
             File.Delete(filename);
             GC.Collect();
         }
@@ -700,8 +710,6 @@ namespace Viewer
                     {
                         if (!string.IsNullOrEmpty(strFilename))
                         {
-                            // A file name before any "--" flag leaves jobid at -1 and this index
-                            // fails.
                             m_appModel.JobCollection[jobid].Filename = strFilename;
                             strFilename = string.Empty;
                         }
@@ -749,7 +757,13 @@ namespace Viewer
                     else
                     {
                         // Words not starting with "-" are joined with spaces, so a path split over
-                        // several arguments is rebuilt.
+                        // several arguments is rebuilt. A file named before any "--" flag (as when
+                        // a file is opened by association) gets a job of its own, of unknown type.
+                        if (jobid < 0)
+                        {
+                            m_appModel.JobCollection.Add();
+                            jobid++;
+                        }
                         if (strFilename.Length > 0)
                             strFilename = strFilename + " ";
                         strFilename = strFilename + args[i];

@@ -63,6 +63,10 @@ namespace Viewer
 		//---------------------------------------------------------
 		public void ResizePix(Rectangle rect)
 		{
+			// A panel without width or height (a minimized window) gives no ratio; the world
+			// range is kept for the next real size.
+			if (rect.Width <= 0 || rect.Height <= 0)
+				return;
 			SetPanelPix(rect);
 
 			//update Min Pix values
@@ -74,11 +78,11 @@ namespace Viewer
 			//update axis min max
 			double xDiff = Math.Abs(this.AxisX.Max - this.AxisX.Min);
 			double yDiff = Math.Abs(this.AxisY.Max - this.AxisY.Min);
-			if (xDiff > yDiff)
+			if (xDiff > yDiff * RatioPix)
 			{
-				// Keeps the world aspect equal to the pixel aspect by widening the shorter world
-				// span evenly on both sides, e.g. x span 100 with a 2:1 panel gives a y span of
-				// 50.
+				// Keeps the world aspect equal to the pixel aspect by widening the world span that
+				// is short of it evenly on both sides, e.g. x span 100 with a 2:1 panel gives a y
+				// span of 50.
 				double yDiffAux = xDiff / RatioPix;
 				this.AxisY.Min -= (yDiffAux - yDiff) * 0.5;
 				this.AxisY.Max += (yDiffAux - yDiff) * 0.5;

@@ -77,6 +77,8 @@ namespace Viewer
 			// position still never matches a reader node.
 			int lineNumber = xmlElement.LineNumber;
 			int linePosition = xmlElement.LinePosition;
+			// Set to false when the copy stops on an error, as the new file is then incomplete.
+			bool retVal = true;
 
 			try
 			{
@@ -176,9 +178,12 @@ namespace Viewer
 			catch (XmlException ex)
 			{
 				Log.Error(ex, this.ToString());
+				retVal = false;
 			}
-			catch (System.Exception)
+			catch (System.Exception ex)
 			{
+				Log.Error(ex, this.ToString());
+				retVal = false;
 			}
 			finally
 			{
@@ -189,7 +194,7 @@ namespace Viewer
 			}
 			if (progressBar != null)
 				progressBar.Visible = false;
-			return true;
+			return retVal;
 		}
 
 		/// <summary>

@@ -163,6 +163,9 @@ namespace Viewer.DrawCtl
                 {
                     components.Dispose();
                 }
+                // The settings are written back as the drawing closes.
+                if (m_GraphicalProperties != null)
+                    m_GraphicalProperties.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -608,11 +611,19 @@ namespace Viewer.DrawCtl
                                 alignment.Name + " <" + loc.GetString("msAlignment")+ ">"
                             };
                 int menuWidth = 0;
+                // The layer submenu of the last query is released before its item goes.
+                foreach (ToolStripItem old in msInfo.Items)
+                {
+                    ToolStripMenuItem oldMenu = old as ToolStripMenuItem;
+                    if (oldMenu != null && oldMenu.HasDropDownItems)
+                        oldMenu.DropDown.Dispose();
+                }
                 msInfo.Items.Clear();
 
                 foreach (string item in menuItems)
                 {
-                    menuWidth = Math.Max(menuWidth, (int)(msInfo.CreateGraphics().MeasureString(item, this.msInfo.Font).Width + 10));
+                    using (Graphics measure = msInfo.CreateGraphics())
+                        menuWidth = Math.Max(menuWidth, (int)(measure.MeasureString(item, this.msInfo.Font).Width + 10));
                     // msLayers_ItemClicked parses this label's "name <...>" text back into the
                     // alignment name.
                     msInfo.Items.Add(new ToolStripLabel(item));
@@ -783,7 +794,8 @@ namespace Viewer.DrawCtl
                 // selection is cleared only after this, because the item-click handler reads it.
                 foreach (IXmlGeometry geometry in m_SelectedCollection)
                 {
-                    geometry.Draw(this.CreateGraphics(), this.m_GraphicalProperties.GeometryProperties);
+                    using (Graphics g = this.CreateGraphics())
+                        geometry.Draw(g, this.m_GraphicalProperties.GeometryProperties);
                 }
             }
             m_SelectedCollection.Clear();

@@ -485,6 +485,7 @@ namespace Viewer.DrawCtl
             this.UpdateProperties(ref properties);
 
             point.Draw(g, properties.GeometryProperties);
+            g.Dispose();
         }
 
         private void DrawAlignmentExample()
@@ -527,6 +528,7 @@ namespace Viewer.DrawCtl
             this.UpdateProperties(ref properties);
             
             alignment.Draw(g, properties.GeometryProperties);
+            g.Dispose();
         }
 
         private void DrawAreaExample()
@@ -583,6 +585,7 @@ namespace Viewer.DrawCtl
             this.UpdateProperties (ref properties);
            
             parcel.Draw(g, properties.GeometryProperties);
+            g.Dispose();
 
         }
 

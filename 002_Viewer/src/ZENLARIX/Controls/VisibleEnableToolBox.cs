@@ -68,6 +68,12 @@ namespace ZENLARIX.Controls
 			set
 			{
 				m_Collection = value;
+				// The old rows are released, and the tooltip lets go of them.
+				for (int i = panelList.Controls.Count - 1; i >= 0; i--)
+				{
+					toolTip.SetToolTip(panelList.Controls[i], null);
+					panelList.Controls[i].Dispose();
+				}
 				panelList.Controls.Clear();
 				if (lastStatus != null)
 				{
@@ -383,6 +389,7 @@ namespace ZENLARIX.Controls
 					{
 						// Visible
 						btn.ImageIndex = btn.ImageIndex == (int)ImageIndex.Hide ? (int)ImageIndex.Visible : (int)ImageIndex.Hide;
+						UpdateCollection();
 						if (EventHandler != null) EventHandler(this, new VisibleEnableEventArgs(VisibleEnableEventArgs.Button.Visible));
 					}
 					else
@@ -391,6 +398,7 @@ namespace ZENLARIX.Controls
 						{
 							// Enable
 							btn.ImageIndex = btn.ImageIndex == (int)ImageIndex.Disable ? (int)ImageIndex.Enable : (int)ImageIndex.Disable;
+							UpdateCollection();
 							if (EventHandler != null) EventHandler(this, new VisibleEnableEventArgs(VisibleEnableEventArgs.Button.Enable));
 						}
 						else
