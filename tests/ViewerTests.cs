@@ -94,6 +94,35 @@ namespace Tests
 		}
 
 		[Fact]
+		public void UseAsCentrelineNamesTheAlignment()
+		{
+			Model model = new Model();
+			model.JobCollection.Add();
+			model.JobCollection[0].Filename = Data("stringlines.xml");
+			model.JobCollection[0].Type = Job.JobType.Road;
+			model.JobCollection[0].ParseLandXml();
+			XmlAlignment er = (XmlAlignment)model.JobCollection[0].LayerCollection["Kerb"].GetXmlGeometry("ER");
+			using (Viewer.DrawCtl.DrawCtl drawing = new Viewer.DrawCtl.DrawCtl())
+			{
+				drawing.Model = model;
+				// Right-click on ER, then the menu item.
+				((XmlGeometryCollection)typeof(Viewer.DrawCtl.DrawCtl).GetField("m_SelectedCollection", Private).GetValue(drawing)).Add(er);
+				ToolStripItemClickedEventArgs e = new ToolStripItemClickedEventArgs(new ToolStripMenuItem(new System.Resources.ResourceManager("Viewer.Loc", typeof(MainDialog).Assembly).GetString("msUseAsCenterline")));
+				typeof(Viewer.DrawCtl.DrawCtl).GetMethod("msInfo_ItemClicked", Private).Invoke(drawing, new object[] { drawing, e });
+			}
+			XmlFeature layers = XmlUtils.SearchFeature(((XmlAlignments)er.Parent).FeatureCollection, "RR Stringline Layers");
+			Assert.True(model.JobCollection[0].ModifiedCollection.Contains(layers));
+			string centrelines = "";
+			foreach (XmlFeature layer in layers.XmlFeatureCollection)
+			{
+				XmlProperty centreline = XmlUtils.SearchProperty(layer.XmlPropertyCollection, "Centreline");
+				if (centreline != null)
+					centrelines += centreline.Value + " ";
+			}
+			Assert.Contains("ER ", centrelines);
+		}
+
+		[Fact]
 		public void DrawingInksVisibleLayersAfterTheLayerBoxCloses()
 		{
 			Model model = new Model();
