@@ -211,11 +211,11 @@ namespace Editor
 		{
 			get
 			{
-				System.Collections.ArrayList tmp = new System.Collections.ArrayList(this.m_Collection.Count);
+				System.Collections.ArrayList checkedIndices = new System.Collections.ArrayList(this.m_Collection.Count);
 				for(int i=0;i<this.m_Collection.Count; i++)
 					if( ((Layer)this.m_Collection[i]).IsVisible)
-						tmp.Add(i);
-				return tmp;
+						checkedIndices.Add(i);
+				return checkedIndices;
 			}// end get
 		}
 		public bool IsSoloOn
@@ -248,8 +248,7 @@ namespace Editor
 			btnEnable.Left      = btnShow.Location.X + btnShow.Size.Width + 1; btnEnable.Top = this.lastPixelY; btnEnable.Size = btnShow.Size;
 			btnEnable.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
 			btnEnable.Tag       = this.panelList.Controls.Count;
-			// 3 and 2 are ImageIndex.Enable and ImageIndex.Disable.
-			btnEnable.ImageList = this.imageList; btnEnable.ImageIndex = (item.JoinSides  ? 3:2);
+			btnEnable.ImageList = this.imageList; btnEnable.ImageIndex = (item.JoinSides  ? (int)ImageIndex.Enable:(int)ImageIndex.Disable);
 			btnEnable.TabStop   = false;
 			btnEnable.Click    +=new EventHandler(ClickHandler);
 			this.toolTip.SetToolTip(btnEnable,loc.GetString("btnConnectAcrossCL_tt"));
@@ -407,7 +406,7 @@ namespace Editor
 						{// SOLO ON
 							bool blue = false;
 							int  i=0;
-							System.Windows.Forms.Button btnControl2 = null;;
+							System.Windows.Forms.Button pressedBtn = null;
 							System.Collections.IEnumerator others = this.panelList.Controls.GetEnumerator();
 							while(others.MoveNext())
 							{
@@ -428,21 +427,21 @@ namespace Editor
 								if(i!=layerPos)
 									btnTheOther.BackColor  = System.Drawing.SystemColors.Control;
 								else
-									btnControl2 = btnTheOther;
+									pressedBtn = btnTheOther;
 								// Two more steps reach the name label, so the next MoveNext at the
 								// top of the loop lands on the next layer's show button.
 								others.MoveNext(); others.MoveNext(); i++;
 							}
-							if(btnControl2 != null)
+							if(pressedBtn != null)
 							{
 								// The flash blocks the UI thread for 4 * (155 + 75) = 920 ms and
 								// always ends with the button blue.
 								for(int i2=0; i2 < 4; i2++)
 								{
-									btnControl2.BackColor = System.Drawing.SystemColors.Control;
+									pressedBtn.BackColor = System.Drawing.SystemColors.Control;
 									this.Refresh();
 									System.Threading.Thread.Sleep(155);
-									btnControl2.BackColor = System.Drawing.Color.Blue;
+									pressedBtn.BackColor = System.Drawing.Color.Blue;
 									this.Refresh();
 									System.Threading.Thread.Sleep(75);
 								}

@@ -21,7 +21,7 @@ namespace Editor
         {
             ComputeScale();
 			// draw the middle line
-			float xPix = (float)setting.GeometryProperties.TransformX.Invoke(0);
+			float xPix = setting.GeometryProperties.TransformX(0);
             g.DrawLine(setting.GeometryProperties.Pen, xPix,MinPix,xPix, MaxPix);
         }
 

@@ -691,8 +691,7 @@ namespace Editor
                 Layer.Reset();
                 foreach (string name in Model.Instance.XmlAlignment.CrossSects.LayerNameCollection)
                 {
-                    Layer layer = new Layer(name);
-                    items.Add(layer);
+                    items.Add(new Layer(name));
                 }
                 this.layerDialog = new LayersToolBox();
                 this.layerDialog.HeightMax = 300;

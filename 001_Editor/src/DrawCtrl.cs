@@ -185,12 +185,12 @@ namespace Editor
 		{
 			// Test car le mouseMove est envoyé y compris si
 			// le focus n'est pas sur le widget
-			Control x = this.Parent;
-			while (x != null && x.ContainsFocus == false)
+			Control parent = this.Parent;
+			while (parent != null && parent.ContainsFocus == false)
 			{
-				x = x.Parent;
+				parent = parent.Parent;
 			}
-			if (x == null)
+			if (parent == null)
 			{
 				return;
 			}
@@ -283,7 +283,7 @@ namespace Editor
 					if (Math.Abs(pSource.X - m_DragRect.X) > 4 && Math.Abs(pSource.Y - m_DragRect.Y) > 4)
 					{
 						// Zoom en cliquant-déplaçant => création d'un rectangle de visualisation
-						PointF ptDbt = (PointF) ctl.PointToClient(m_DragRect.Location);
+						PointF ptDbt = ctl.PointToClient(m_DragRect.Location);
 						ptDbt.X = Math.Min(ptDbt.X, e.X);
 						ptDbt.Y = Math.Min(ptDbt.Y, e.Y);
 						PointF ptFin = new PointF(ptDbt.X + Math.Abs(m_DragRect.Width), ptDbt.Y + Math.Abs(m_DragRect.Height));
@@ -302,11 +302,11 @@ namespace Editor
 						{
 							// Click zoom keeps a third of the current view, centred on the cursor
 							// (half-width = size/3/2).
-							double paddingY = m_Panel.PanelWorld.Height/3*0.5;
+							double paddingY = m_Panel.PanelWorld.Height/m_ZoomClickParam*0.5;
 							rect.Top = yPm + paddingY;
 							rect.Bottom = yPm - paddingY;
 						}
-						double paddingX = m_Panel.PanelWorld.Width/3*0.5;
+						double paddingX = m_Panel.PanelWorld.Width/m_ZoomClickParam*0.5;
 						rect.Left = xPm - paddingX;
 						rect.Right = xPm + paddingX;
 					}
@@ -321,13 +321,13 @@ namespace Editor
 					RectangleD rect = m_Panel.PanelWorld;
 					// Zoom out makes the view three times larger, centred on the cursor, with no
 					// minimum size check.
-					double padding = m_Panel.PanelWorld.Height*3*0.5;
+					double padding = m_Panel.PanelWorld.Height*m_ZoomClickParam*0.5;
 					if (!AxisYFixed)
 					{
 						rect.Top = yPm + padding;
 						rect.Bottom = yPm - padding;
 					}
-					padding = m_Panel.PanelWorld.Width*3*0.5;
+					padding = m_Panel.PanelWorld.Width*m_ZoomClickParam*0.5;
 					rect.Left = xPm - padding;
 					rect.Right = xPm + padding;
 					m_Panel.ResizeWorld(rect);
@@ -347,17 +347,16 @@ namespace Editor
 						yCenter += m_DragRect.Height*m_Panel.AxisY.Scale;
 
 						RectangleD rect = m_Panel.PanelWorld;
-						RectangleD field = m_Panel.PanelWorld;
-						double height = field.Height;
+						double size = m_Panel.PanelWorld.Height;
 						if (!AxisYFixed)
 						{
-							rect.Top = yCenter + height/2;
-							rect.Bottom = yCenter - height/2;
+							rect.Top = yCenter + size/2;
+							rect.Bottom = yCenter - size/2;
 						}
 
-						height = m_Panel.PanelWorld.Width;
-						rect.Left = xCenter - height/2;
-						rect.Right = xCenter + height/2;
+						size = m_Panel.PanelWorld.Width;
+						rect.Left = xCenter - size/2;
+						rect.Right = xCenter + size/2;
 
 						m_Panel.ResizeWorld(rect);
 					}
@@ -382,8 +381,8 @@ namespace Editor
 			double my = m_Panel.AxisY.Screen2World(e.Y);
 
 			// Calcul des coordonnées du point central
-			double clickX = (m_Panel.AxisX.Max + m_Panel.AxisX.Min)/2;
-			double clickY = (m_Panel.AxisY.Max + m_Panel.AxisY.Min)/2;
+			double centerX = (m_Panel.AxisX.Max + m_Panel.AxisX.Min)/2;
+			double centerY = (m_Panel.AxisY.Max + m_Panel.AxisY.Min)/2;
 
 			// Forcage du zoom ou de pan (invertir dans le cas d'un zoom 
 			// invesre + et - )
@@ -394,19 +393,19 @@ namespace Editor
 			double	h = rect.Height*k;
 			double	w = rect.Width*k;
 
-			double newClickX = mx - w*(mx - clickX)/rect.Width;
-			double newClickY = my - h*(my - clickY)/rect.Height;
+			double newCenterX = mx - w*(mx - centerX)/rect.Width;
+			double newCenterY = my - h*(my - centerY)/rect.Height;
 
 			h = h/2;
 			w = w/2;
 
 			if (!m_AxisYFixed)
 			{
-				rect.Top = newClickY + h;
-				rect.Bottom = newClickY - h;
+				rect.Top = newCenterY + h;
+				rect.Bottom = newCenterY - h;
 			}
-			rect.Left = newClickX - w;
-			rect.Right = newClickX + w;
+			rect.Left = newCenterX - w;
+			rect.Right = newCenterX + w;
 
 			// Height is compared as an absolute value because Top may lie above or below Bottom
 			// depending on the axis direction.

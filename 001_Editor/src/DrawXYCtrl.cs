@@ -114,7 +114,7 @@ namespace Editor
 
 			Graphics g = e.Graphics;
 
-			XmlGeometryCollection oXmlGeoCollection2 = new XmlGeometryCollection();
+			XmlGeometryCollection connectionLines = new XmlGeometryCollection();
 
 			// Each section gets its own drawing row: the loop value is the world Y of that
 			// section's row, so 100, 200 and 300 hold sections 1, 2 and 3. A link runs from the
@@ -156,8 +156,8 @@ namespace Editor
 									{
 										XmlLine line = new XmlLine();
 										line.Geometry.PointStart = new Point3D(conn.CrVertexBack.Offset, i - 100.0);
-										line.Geometry.PointEnd = new Point3D(conn.CrVertexFront.Offset, (double)i);
-										oXmlGeoCollection2.Add(line);
+										line.Geometry.PointEnd = new Point3D(conn.CrVertexFront.Offset, i);
+										connectionLines.Add(line);
 									}
 								}
 
@@ -167,8 +167,8 @@ namespace Editor
 									{
 										XmlLine line = new XmlLine();
 										line.Geometry.PointStart = new Point3D(conn.CrVertexBack.Offset, i - 100.0);
-										line.Geometry.PointEnd = new Point3D(conn.CrVertexFront.Offset, (double)i);
-										oXmlGeoCollection2.Add(line);
+										line.Geometry.PointEnd = new Point3D(conn.CrVertexFront.Offset, i);
+										connectionLines.Add(line);
 									}
 								}
 
@@ -181,8 +181,8 @@ namespace Editor
 										// Continue connections use the back vertex's offset at
 										// both ends, so they draw as vertical lines between the
 										// two rows rather than slanting to a front vertex.
-										line.Geometry.PointEnd = new Point3D(conn.CrVertexBack.Offset, (double)i);
-										oXmlGeoCollection2.Add(line);
+										line.Geometry.PointEnd = new Point3D(conn.CrVertexBack.Offset, i);
+										connectionLines.Add(line);
 									}
 								}
 
@@ -191,7 +191,7 @@ namespace Editor
 								dp.TransformY = new TransformY (m_Panel.AxisY.World2Screen );
 								dp.Pen = layer.Pen;
 
-								foreach (IXmlGeometry oXmlGeo in oXmlGeoCollection2)
+								foreach (IXmlGeometry oXmlGeo in connectionLines)
 								{
 									oXmlGeo.Draw(g, dp);
 								}
@@ -199,7 +199,7 @@ namespace Editor
 								// The collection is reused across layers and sections, so it must
 								// be emptied after drawing; otherwise later layers would redraw
 								// earlier lines with their own pen.
-								oXmlGeoCollection2.Clear();
+								connectionLines.Clear();
 								dp.Dispose();
 							}
 						}

@@ -326,15 +326,15 @@ namespace Editor
 				availableSelVertex = m_VertexSelectedBack;
 
 			// check if there are another chainage and the named layer
-			CrChainage crChainage2 = m_XmlAlignment.CrossSects.GetChainageNext(availableSelVertex.CrChainage.Chainage);
-			if(crChainage2 != null)
+			CrChainage nextChainage = m_XmlAlignment.CrossSects.GetChainageNext(availableSelVertex.CrChainage.Chainage);
+			if(nextChainage != null)
 			{
-				CrLayer crLayer2 = crChainage2.GetLayer(availableSelVertex.CrLayer.Name);
+				CrLayer nextLayer = nextChainage.GetLayer(availableSelVertex.CrLayer.Name);
 				//connect the next chainage
-				if (crLayer2 != null && crLayer2.CrConnections != null)
+				if (nextLayer != null && nextLayer.CrConnections != null)
 				{
 					//add vertex connection			
-					crLayer2.CrConnections.Continue(availableSelVertex.CrVertex);	
+					nextLayer.CrConnections.Continue(availableSelVertex.CrVertex);	
 				}
 			}
 		}
@@ -349,15 +349,15 @@ namespace Editor
 				availableSelVertex = m_VertexSelectedBack;
 
 			// check if there are another chainage and the named layer
-			CrChainage crChainage2 = m_XmlAlignment.CrossSects.GetChainageNext(availableSelVertex.CrChainage.Chainage);
-			if (crChainage2 != null)
+			CrChainage nextChainage = m_XmlAlignment.CrossSects.GetChainageNext(availableSelVertex.CrChainage.Chainage);
+			if (nextChainage != null)
 			{
-				CrLayer crLayer2 = crChainage2.GetLayer(availableSelVertex.CrLayer.Name);
+				CrLayer nextLayer = nextChainage.GetLayer(availableSelVertex.CrLayer.Name);
 				//connect the next chainage
-				if (crLayer2 != null && crLayer2.CrConnections != null)
+				if (nextLayer != null && nextLayer.CrConnections != null)
 				{
 					//remove vertex connection			
-					crLayer2.CrConnections.Break(availableSelVertex.CrVertex);
+					nextLayer.CrConnections.Break(availableSelVertex.CrVertex);
 				}
 			}
 		}
@@ -549,15 +549,15 @@ namespace Editor
 
 			bool hasNextContinueVertex = false;
 			// check if there are another chainage and the named layer
-			CrChainage crChainage2 = m_XmlAlignment.CrossSects.GetChainageNext(availableSelVertex.CrChainage.Chainage);
-			if (crChainage2 != null)
+			CrChainage nextChainage = m_XmlAlignment.CrossSects.GetChainageNext(availableSelVertex.CrChainage.Chainage);
+			if (nextChainage != null)
 			{
-				CrLayer crLayer2 = crChainage2.GetLayer(availableSelVertex.CrLayer.Name);
+				CrLayer nextLayer = nextChainage.GetLayer(availableSelVertex.CrLayer.Name);
 				// Unlike Continue, this reads CrConnections without a null check.
-				if (crLayer2 != null && crLayer2.CrConnections.ContinueCollection != null)
+				if (nextLayer != null && nextLayer.CrConnections.ContinueCollection != null)
 				{
 					//now, are there already a continue
-					foreach (CrVertexConnection continueConnection in crLayer2.CrConnections.ContinueCollection)
+					foreach (CrVertexConnection continueConnection in nextLayer.CrConnections.ContinueCollection)
 					{
 						// A continue entry in the next chainage that points back to this vertex
 						// means it is already continued, so only Break is offered.
@@ -730,17 +730,17 @@ namespace Editor
 			if (crChainage3 != null)
 				rect += ComputeBoundRect(crChainage3);
 
-			double dx;
+			double extent;
 			// Adds 15% of the width on each side and 25% of the height top and bottom; a
 			// zero-sized extent uses 2, giving margins of 0.3 and 0.5.
-			dx = (rect.Width > 0) ? rect.Width : 2;
+			extent = (rect.Width > 0) ? rect.Width : 2;
   
 
-			rect.Left -= dx * 0.15;
-			rect.Right += dx * 0.15;
-			dx = (rect.Height > 0) ? rect.Height : 2;	
-			rect.Bottom -= dx * 0.25;
-			rect.Top += dx * 0.25;
+			rect.Left -= extent * 0.15;
+			rect.Right += extent * 0.15;
+			extent = (rect.Height > 0) ? rect.Height : 2;	
+			rect.Bottom -= extent * 0.25;
+			rect.Top += extent * 0.25;
 
 			if (crChainage1 != null)
 			{
@@ -754,7 +754,7 @@ namespace Editor
 
 			if (crChainage2 != null)
 			{
-				m_SelectVertexCtrl2.Chainage = crChainage2.Chainage.ToString("0.000");;
+				m_SelectVertexCtrl2.Chainage = crChainage2.Chainage.ToString("0.000");
 				m_SelectVertexCtrl2.UpdateControls();
 
 				

@@ -92,8 +92,8 @@ namespace Editor
 		public PanelDraw (Rectangle rect)
 		{
 			SetPanelPix(rect);
-			m_AxisX = new AxisX(0,0, (float)rect.Left, (float)rect.Right);
-			m_AxisY = new AxisY(0,0, (float)rect.Top, (float)rect.Bottom);
+			m_AxisX = new AxisX(0,0, rect.Left, rect.Right);
+			m_AxisY = new AxisY(0,0, rect.Top, rect.Bottom);
 
 		}
 
@@ -167,8 +167,7 @@ namespace Editor
 				}
 			// Built from the padded axes, not from rect, so PanelWorld and RatioWorld reflect the
 			// aspect correction.
-			RectangleD worldRectTmp = new RectangleD((double)this.AxisX.Min, (double)this.AxisX.Max, (double)this.AxisY.Max, (double)this.AxisY.Min);
-			SetPanelWorld(worldRectTmp);
+			SetPanelWorld(new RectangleD(this.AxisX.Min, this.AxisX.Max, this.AxisY.Max, this.AxisY.Min));
 		}
 
 

@@ -41,21 +41,20 @@ namespace Editor
 				{
 					//*************** NODE TYPE: Element
 					// get this element type.
-					XmlNodeType oType = this.NodeType;
-					if (oType == XmlNodeType.Element)
+					if (this.NodeType == XmlNodeType.Element)
 					{
 						// we are looking for the Alignments element
-						if ( ( (String) this.Name == "Alignments"))
+						if (this.Name == "Alignments")
 						{
 							// Load the alignments.
 							StartElementAligment(this);  
 						}  
-					} // if (oType == XmlNodeType.Element)    
+					} // if (this.NodeType == XmlNodeType.Element)    
 				} // while (this.Read())
 			} // try
 			catch (XmlException ex)
 			{
-				Console.WriteLine(ex.Message.ToString());
+				Console.WriteLine(ex.Message);
 			}
 			finally
 			{
