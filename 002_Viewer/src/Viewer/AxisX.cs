@@ -32,9 +32,9 @@ namespace Viewer
 				int iMaxPix10 = (int)(m_MaxPix - m_MinPix) / 5;
 				float maxPix10Metric = (float)(iMaxPix10 * m_Scale);
 				if (maxPix10Metric >= 1.0f)
-					maxPix10Metric = (float) Math.Round((double)maxPix10Metric, 0);
+					maxPix10Metric = (float) Math.Round(maxPix10Metric, 0);
 				else
-					maxPix10Metric = (float)Math.Round((double)maxPix10Metric, 3);
+					maxPix10Metric = (float)Math.Round(maxPix10Metric, 3);
 				iMaxPix10 = (int)(maxPix10Metric / m_Scale);
 				// The bar is four quarters, outlined and filled in turn.
 				int iMaxPix10Quarter = iMaxPix10 / 4;
@@ -45,16 +45,16 @@ namespace Viewer
 
 				using (Pen pen = new Pen(Brushes.Black, 1))
 				{
-					g.DrawRectangle(pen, ScaleLeft, iScaleTop, (float)iMaxPix10Quarter, ScaleHeight);
-					g.DrawRectangle(pen, ScaleLeft + 2 * iMaxPix10Quarter, iScaleTop, (float)iMaxPix10Quarter, ScaleHeight);
+					g.DrawRectangle(pen, ScaleLeft, iScaleTop, iMaxPix10Quarter, ScaleHeight);
+					g.DrawRectangle(pen, ScaleLeft + 2 * iMaxPix10Quarter, iScaleTop, iMaxPix10Quarter, ScaleHeight);
 
 					float xTop = ScaleLeft + iMaxPix10Quarter;
 					float yTop = iScaleTop;
 
-					g.FillRectangle(Brushes.Black, xTop, yTop, (float)iMaxPix10Quarter, ScaleHeight + 1);
+					g.FillRectangle(Brushes.Black, xTop, yTop, iMaxPix10Quarter, ScaleHeight + 1);
 
 					xTop = ScaleLeft + 3 * iMaxPix10Quarter;
-					g.FillRectangle(Brushes.Black, xTop, yTop, (float)iMaxPix10Quarter, ScaleHeight + 1);
+					g.FillRectangle(Brushes.Black, xTop, yTop, iMaxPix10Quarter, ScaleHeight + 1);
 				}
 
 				using (Font Arial8 = new Font("Arial", 8))

@@ -308,8 +308,7 @@ namespace Viewer
 			// Only CCTV is checked, but Save always writes all five keys together, so its presence
 			// means the casts below find values. On first run the fields keep their defaults and
 			// the location stays empty.
-			System.Object obj = appStore[CCTV];
-			if (obj == null)
+			if (appStore[CCTV] == null)
 				return;
 			txtJobName.Text = (System.String)appStore[JOBNAME];
 			lblLocation.Text = (System.String)appStore[JOBLOCATION];
@@ -392,10 +391,10 @@ namespace Viewer
 			// capacity.
 			StringBuilder sb = new StringBuilder(512);
 			string filename = string.Empty;
-			int jt = 0;
+			int jobType = 0;
 			try
 			{
-				JobBrowseDlg(false, sb, ref jt);
+				JobBrowseDlg(false, sb, ref jobType);
 				filename = sb.ToString();
 			}
 			catch (Exception ex)
@@ -452,35 +451,35 @@ namespace Viewer
 
 			// Convert takes the job type as a number, for example RailDouble gives 4 and Tunnel
 			// gives 5. Types not listed stay 0.
-			int jt = 0;
+			int jobType = 0;
 			switch (MainDialog.Model.JobCollection[0].Type)
 			{
 				case Job.JobType.Pla:
-					jt = 2;
+					jobType = 2;
 					break;
 				case Job.JobType.Dtm:
-					jt = 1;
+					jobType = 1;
 					break;
 				case Job.JobType.Road:
 				case Job.JobType.RoadStringLines:
 				case Job.JobType.RoadCrossSection:
-					jt = 3;
+					jobType = 3;
 					break;
 				case Job.JobType.Rail:
 				case Job.JobType.RailSingle:
 				case Job.JobType.RailDouble:
-					jt = 4;
+					jobType = 4;
 					break;
 				case Job.JobType.Tunnel:
-					jt = 5;
+					jobType = 5;
 					break;
 			}
 
 			StringBuilder sb = new StringBuilder();
 			sb.Append("Export Job:\r\n");
 			sb.Append("JobName " + txtJobName.Text + "\r\n");
-			sb.Append("JobType " + jt.ToString() + "\r\n");
-			sb.Append("FileName " + m_Filename.ToString() + "\r\n");
+			sb.Append("JobType " + jobType.ToString() + "\r\n");
+			sb.Append("FileName " + m_Filename + "\r\n");
 			sb.Append("ToleranceH " + mtxToleranceH.Text + "\r\n");
 			sb.Append("ToleranceV " + mtxToleranceV.Text + "\r\n");
 			sb.Append("chkAllowChGreater " + chkAllowChGreater.Checked.ToString() + "\r\n");
@@ -489,7 +488,7 @@ namespace Viewer
 			try
 			{
 				Convert(
-					jt,
+					jobType,
 					m_Filename,
 					lblLocation.Text,
 					txtJobName.Text,

@@ -82,10 +82,9 @@ namespace Viewer
 			// Settings live in the shared application store; the Scale key alone decides whether
 			// all five entries are read or first written.
 			ApplicationStorage storage = ApplicationStorage.Instance();
-			Object obj = storage[SCALE];
 			// First run: seed every key from the defaults and save at once, so the else branch can
 			// later cast each entry without a null check.
-			if (obj == null)
+			if (storage[SCALE] == null)
 			{
 				m_ShowScale = Default.ShowScale;
 				m_GeomProp.XmlCgPoint.Visibility = DrawPropertyPoint.Default.Visibility;

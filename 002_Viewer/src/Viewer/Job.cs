@@ -330,7 +330,7 @@ namespace Viewer
 						}
 						if (xlayer != null)
 						{
-							modifiedCollection.Add((XmlFeature)xlayer.Clone());	// do some cloning, or Write() won't be call in ModifiedCollection
+							modifiedCollection.Add(xlayer.Clone());	// do some cloning, or Write() won't be call in ModifiedCollection
 							xlayer = null;
 						}
 					}

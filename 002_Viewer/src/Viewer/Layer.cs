@@ -92,7 +92,6 @@ namespace Viewer
 		{
 			if (this.IsCrossSectionLayer)
 				return null;
-			XmlAlignment align = null;
 			XmlAlignment currAlign;
 			ISegment seg;
 			foreach(XmlGeometry geom in m_GeometryCollection)
@@ -106,7 +105,7 @@ namespace Viewer
 						return currAlign;
 				}
 			}
-			return align;
+			return null;
 		}
 		/// <summary>
 		/// offsetClosest stays double.MaxValue when nothing is found. On equal offsets the earlier

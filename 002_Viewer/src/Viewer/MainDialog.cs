@@ -544,9 +544,9 @@ namespace Viewer
                 return;
             // The first job's file is copied to a temp file, and every job exports into that one
             // copy.
-            String tempFile = jc[0].Filename;
+            String sourceFile = jc[0].Filename;
             String modelFile = Path.GetTempFileName();
-            File.Copy( tempFile, modelFile, true);
+            File.Copy( sourceFile, modelFile, true);
             foreach (Job job in jc)
             {
                 job.Export( modelFile, tsProgressBar);
@@ -575,12 +575,12 @@ namespace Viewer
             // With no job loaded there is nothing to save.
             if (jc.Count == 0)
                 return;
-            String tempFile = jc[0].Filename;
+            String sourceFile = jc[0].Filename;
             
             // The jobs write into this temp copy, which then replaces the chosen file, so saving
             // onto the loaded file does not empty it before it is read.
-            String filename = Path.GetTempFileName();
-            File.Copy(tempFile, filename, true);
+            String tempFile = Path.GetTempFileName();
+            File.Copy(sourceFile, tempFile, true);
 
             SaveFileDialog saveFileDialog1 = new SaveFileDialog();
  
@@ -592,19 +592,19 @@ namespace Viewer
             // Only Cancel aborts; any other result saves every job to the same chosen file.
             if (dr == DialogResult.Cancel)
             {
-                File.Delete(filename);
+                File.Delete(tempFile);
                 return;
             }
             // A save that stopped on an error leaves the chosen file as it was.
             bool saved = true;
             foreach (Job job in jc)
             {
-                if (!job.Save( filename, tsProgressBar))
+                if (!job.Save( tempFile, tsProgressBar))
                     saved = false;
             }
             if (saved)
-                File.Copy(filename, saveFileDialog1.FileName, true);
-            File.Delete(filename);
+                File.Copy(tempFile, saveFileDialog1.FileName, true);
+            File.Delete(tempFile);
             GC.Collect();
         }
 
@@ -684,8 +684,7 @@ namespace Viewer
                     tmptracefile = Path.GetTempFileName();
                 }
             }
-            TextWriterTraceListener tr1 = new TextWriterTraceListener(tmptracefile);
-            Trace.Listeners.Add(tr1);
+            Trace.Listeners.Add(new TextWriterTraceListener(tmptracefile));
 			m_appModel = new Model();
             Trace.WriteLine( "=====> Version " + System.Windows.Forms.Application.ProductVersion);
             String s = string.Empty;

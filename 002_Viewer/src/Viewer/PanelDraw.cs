@@ -105,20 +105,19 @@ namespace Viewer
 			// the height grows to 100, 25 on each side.
 			if (rect.Width > rect.Height * RatioPix)
 			{
-				double diffHeight = rect.Width / RatioPix;
-				this.AxisY.Min -= (diffHeight - rect.Height) * 0.5;
-				this.AxisY.Max += (diffHeight - rect.Height) * 0.5;
+				double newHeight = rect.Width / RatioPix;
+				this.AxisY.Min -= (newHeight - rect.Height) * 0.5;
+				this.AxisY.Max += (newHeight - rect.Height) * 0.5;
 			}
 			else
 			{
-				double diffWidth = rect.Height * RatioPix;
-				this.AxisX.Min -= (diffWidth - rect.Width) * 0.5;
-				this.AxisX.Max += (diffWidth - rect.Width) * 0.5;
+				double newWidth = rect.Height * RatioPix;
+				this.AxisX.Min -= (newWidth - rect.Width) * 0.5;
+				this.AxisX.Max += (newWidth - rect.Width) * 0.5;
 			}
 			
 			// Top takes AxisY.Max and bottom AxisY.Min, since world y grows upwards.
-			ZENLARIX.Geometry.RectangleD newRect = new ZENLARIX.Geometry.RectangleD(this.AxisX.Min, this.AxisX.Max, this.AxisY.Max, this.AxisY.Min);
-			SetPanelWorld(newRect);
+			SetPanelWorld(new ZENLARIX.Geometry.RectangleD(this.AxisX.Min, this.AxisX.Max, this.AxisY.Max, this.AxisY.Min));
 		}
 		//---------------------------------------------------------
 		public void Draw(Graphics g, GraphicalSetting prop)

@@ -142,8 +142,7 @@ namespace Viewer
 							break;
 						case "Units":
 							// unidad lineal del archivo
-							XmlUnits units = new XmlUnits(oNode);
-							this.m_Unit = units.Linear;
+							this.m_Unit = new XmlUnits(oNode).Linear;
 							break;
 					}
 					break;
@@ -301,7 +300,7 @@ namespace Viewer
 								RRStringLineLayersManager manager = new RRStringLineLayersManager(feature);
 								// Each pass moves the manager's current layer, which the calls below
 								// answer for.
-								foreach( XmlFeature attributes in manager)
+								foreach( XmlFeature layerFeature in manager)
 								{
 									foreach (string stringLineName in manager.GetStringLinesNames())
 									{

@@ -455,18 +455,18 @@ namespace Viewer.DrawCtl
             RectangleD rect = new RectangleD(m_Panel.PanelWorld);
             double newHeight = rect.Height * factor;
             double newWidth = rect.Width * factor;
-            // left and buttom hold the new centre, chosen so the world point under the cursor
+            // centerX and centerY hold the new centre, chosen so the world point under the cursor
             // stays under it. Example: X 0..100, cursor at 80, zoom in by 1/1.5: width 66.67,
             // centre 60, view 26.67..93.33, and 80 still sits at 80% of the width.
-            double left = mouseWorldX - newWidth * xPer / rect.Width;
-            double buttom = mouseWorldY - newHeight * yPer / rect.Height;
+            double centerX = mouseWorldX - newWidth * xPer / rect.Width;
+            double centerY = mouseWorldY - newHeight * yPer / rect.Height;
 
             newHeight *= 0.5;
             newWidth *= 0.5;
-            rect.Top = buttom + newHeight;
-            rect.Bottom = buttom - newHeight;
-            rect.Left = left - newWidth;
-            rect.Right = left + newWidth;
+            rect.Top = centerY + newHeight;
+            rect.Bottom = centerY - newHeight;
+            rect.Left = centerX - newWidth;
+            rect.Right = centerX + newWidth;
 
             // A zoom that would go below 0.01 world units or reach float.MaxValue is ignored, and
             // the view is left unchanged.
@@ -493,12 +493,12 @@ namespace Viewer.DrawCtl
             aveY += m_DragRect.Height * m_Panel.AxisY.Scale;
 
             RectangleD world = m_Panel.PanelWorld;
-            double height = m_Panel.PanelWorld.Height;
-            world.Top = aveY + height * 0.5;
-            world.Bottom = aveY - height * 0.5;
-            height = m_Panel.PanelWorld.Width;
-            world.Left = aveX - height * 0.5;
-            world.Right = aveX + height * 0.5;
+            double size = m_Panel.PanelWorld.Height;
+            world.Top = aveY + size * 0.5;
+            world.Bottom = aveY - size * 0.5;
+            size = m_Panel.PanelWorld.Width;
+            world.Left = aveX - size * 0.5;
+            world.Right = aveX + size * 0.5;
             m_Panel.ResizeWorld(world);
 
             Invalidate();
@@ -514,12 +514,12 @@ namespace Viewer.DrawCtl
             RectangleD rect = m_Panel.PanelWorld;
             // The view triples around the clicked point. Example: a view 100 wide clicked at x =
             // 40 becomes -110..190.
-            double height = m_Panel.PanelWorld.Height * ZoomClickParam * 0.5;
-            rect.Top = mouseWorldY + height;
-            rect.Bottom = mouseWorldY - height;
-            height = m_Panel.PanelWorld.Width * ZoomClickParam * 0.5;
-            rect.Left = mouseWorldX - height;
-            rect.Right = mouseWorldX + height;
+            double halfSize = m_Panel.PanelWorld.Height * ZoomClickParam * 0.5;
+            rect.Top = mouseWorldY + halfSize;
+            rect.Bottom = mouseWorldY - halfSize;
+            halfSize = m_Panel.PanelWorld.Width * ZoomClickParam * 0.5;
+            rect.Left = mouseWorldX - halfSize;
+            rect.Right = mouseWorldX + halfSize;
 
             if (rect.Width <= MaxSize && rect.Height <= MaxSize)
             {
@@ -565,12 +565,12 @@ namespace Viewer.DrawCtl
                 world = m_Panel.PanelWorld;
                 // A click shrinks the view to a third around the click point. Example: a view 90
                 // wide becomes 30 wide, centred on the click.
-                double height = m_Panel.PanelWorld.Height / ZoomClickParam * 0.5;
-                world.Top = mouseWorldY + height;
-                world.Bottom = mouseWorldY - height;
-                height = m_Panel.PanelWorld.Width / ZoomClickParam * 0.5;
-                world.Left = mouseWorldX - height;
-                world.Right = mouseWorldX + height;
+                double halfSize = m_Panel.PanelWorld.Height / ZoomClickParam * 0.5;
+                world.Top = mouseWorldY + halfSize;
+                world.Bottom = mouseWorldY - halfSize;
+                halfSize = m_Panel.PanelWorld.Width / ZoomClickParam * 0.5;
+                world.Left = mouseWorldX - halfSize;
+                world.Right = mouseWorldX + halfSize;
 
             }
 
@@ -763,18 +763,18 @@ namespace Viewer.DrawCtl
             {
                 foreach (Layer item in this.JobCollection[0].LayerCollection)
                 {
-                    foreach (IXmlGeometry item2 in m_SelectedCollection)
+                    foreach (IXmlGeometry geometry in m_SelectedCollection)
                     {
-                        XmlAlignment alignment = item2 as XmlAlignment;
+                        XmlAlignment alignment = geometry as XmlAlignment;
                         if(alignment != null)
                             alignment.IsEnable = !((ToolStripMenuItem)e.ClickedItem).Checked;
                     }
                     
-                    XmlAlignment alignment2 = null;
+                    XmlAlignment firstAlignment = null;
                     if (m_SelectedCollection.Count > 0)
-                        alignment2 = m_SelectedCollection[0] as XmlAlignment;
-                    if (alignment2 != null)
-                        alignment2.IsEnable = !((ToolStripMenuItem)e.ClickedItem).Checked;                    
+                        firstAlignment = m_SelectedCollection[0] as XmlAlignment;
+                    if (firstAlignment != null)
+                        firstAlignment.IsEnable = !((ToolStripMenuItem)e.ClickedItem).Checked;                    
                 }
             }
         }
@@ -840,23 +840,23 @@ namespace Viewer.DrawCtl
                     {
                         // Layers are looked up by menu text, so each item's text must equal its
                         // layer name.
-                        curLayer = (Layer)this.JobCollection[0].LayerCollection[item.Text];
+                        curLayer = this.JobCollection[0].LayerCollection[item.Text];
                         break;
                     }
                 }
                 Trace.Assert(curLayer != null);
                 // find geomtry
-                IXmlGeometry geometry = curLayer.GetXmlGeometry(name);
+                XmlGeometry geometry = curLayer.GetXmlGeometry(name);
                 Trace.Assert(geometry != null);
                 // find target layer
-                targetLayer = (Layer)this.JobCollection[0].LayerCollection[e.ClickedItem.Text];
+                targetLayer = this.JobCollection[0].LayerCollection[e.ClickedItem.Text];
                 Trace.Assert(targetLayer != null);
 
                 // move
                 targetLayer.GeometryCollection.Add(geometry);
                 curLayer.GeometryCollection.Remove(geometry);
 
-                XmlAlignments xmlAlignments = ((XmlGeometry)geometry).Parent as XmlAlignments;
+                XmlAlignments xmlAlignments = geometry.Parent as XmlAlignments;
                 if (xmlAlignments != null)
                 {
                     // The RR Stringline Layers feature gets the same move by name and is marked

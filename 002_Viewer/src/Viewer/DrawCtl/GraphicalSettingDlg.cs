@@ -102,31 +102,31 @@ namespace Viewer.DrawCtl
         public void Localizate()
         {
             // Obtenemos la referencia al Singleton de localización
-            Loc rm = Loc.Instance;
+            Loc loc = Loc.Instance;
 
-            this.Text       = rm.GetString("GraphicalSettingsDlg");
+            this.Text       = loc.GetString("GraphicalSettingsDlg");
 
-            btnOK.Text      = rm.GetString("btnOK");
-            btnCancel.Text  = rm.GetString("btnCancel");
+            btnOK.Text      = loc.GetString("btnOK");
+            btnCancel.Text  = loc.GetString("btnCancel");
 
-            tabGeneral.Text = rm.GetString("tabGeneral");
+            tabGeneral.Text = loc.GetString("tabGeneral");
 
-            tabPoints.Text     = rm.GetString("tabPoints");
-            tabAlignments.Text = rm.GetString("tabAlignments");
-            tabAreas.Text      = rm.GetString("tabAreas");
+            tabPoints.Text     = loc.GetString("tabPoints");
+            tabAlignments.Text = loc.GetString("tabAlignments");
+            tabAreas.Text      = loc.GetString("tabAreas");
 
-            chkGenScale.Text     = rm.GetString("chkGenScale");
+            chkGenScale.Text     = loc.GetString("chkGenScale");
 
-            chkPntName.Text      = rm.GetString("chkPntName");
-            chkPntCode.Text      = rm.GetString("chkPntCode");
-            chkPntDesc.Text      = rm.GetString("chkPntDesc");
-            chkPntHeight.Text    = rm.GetString("chkPntHeight");
+            chkPntName.Text      = loc.GetString("chkPntName");
+            chkPntCode.Text      = loc.GetString("chkPntCode");
+            chkPntDesc.Text      = loc.GetString("chkPntDesc");
+            chkPntHeight.Text    = loc.GetString("chkPntHeight");
 
-            chkAlgName.Text      = rm.GetString("chkAlgName");
-            chkAlgStart.Text     = rm.GetString("chkAlgStart");
-            chkAlgChText.Text    = rm.GetString("chkAlgChText");
+            chkAlgName.Text      = loc.GetString("chkAlgName");
+            chkAlgStart.Text     = loc.GetString("chkAlgStart");
+            chkAlgChText.Text    = loc.GetString("chkAlgChText");
 
-            chkAreaName.Text     = rm.GetString("chkAreaName");
+            chkAreaName.Text     = loc.GetString("chkAreaName");
         }
 		#endregion
 
@@ -412,7 +412,7 @@ namespace Viewer.DrawCtl
 
             // Zeroing before the ORs below is what clears a flag whose box is unchecked; OR-ing
             // alone would never remove one.
-            prop.GeometryProperties.XmlCgPoint.Visibility = 0;
+            prop.GeometryProperties.XmlCgPoint.Visibility = DrawPropertyPoint.VisibilityFlags.Hide;
             if (chkPntName.Checked)
                 prop.GeometryProperties.XmlCgPoint.Visibility |= DrawPropertyPoint.VisibilityFlags.ShowName;
             if (chkPntCode.Checked)
@@ -422,15 +422,15 @@ namespace Viewer.DrawCtl
             if (chkPntDesc.Checked)
                 prop.GeometryProperties.XmlCgPoint.Visibility |= DrawPropertyPoint.VisibilityFlags.ShowDescription;
 
-            prop.GeometryProperties.XmlParcel.Visibility  = 0;
+            prop.GeometryProperties.XmlParcel.Visibility  = DrawPropertySegment.VisibilityFlags.Hide;
             if (chkAreaName.Checked)
                 prop.GeometryProperties.XmlParcel.Visibility |= DrawPropertySegment.VisibilityFlags.ShowName;
 
-            prop.GeometryProperties.XmlAlignment.Visibility  = 0;
+            prop.GeometryProperties.XmlAlignment.Visibility  = DrawPropertySegment.VisibilityFlags.Hide;
             if (chkAlgName.Checked)
                 prop.GeometryProperties.XmlAlignment.Visibility |= DrawPropertySegment.VisibilityFlags.ShowName;
             // Start symbol visibility and the symbol itself move together: checked restores the
-            // default symbol, unchecked sets it to 0.
+            // default symbol, unchecked sets it to NONE.
             if (chkAlgStart.Checked)
             {
                 prop.GeometryProperties.XmlAlignment.Visibility |= DrawPropertySegment.VisibilityFlags.ShowSymbolStart;
@@ -438,7 +438,7 @@ namespace Viewer.DrawCtl
             }
             else
             {
-                prop.GeometryProperties.XmlAlignment.SymbolStart = 0;
+                prop.GeometryProperties.XmlAlignment.SymbolStart = MakeIcons.Icons.NONE;
             }
             if (chkAlgChText.Checked)
                 prop.GeometryProperties.XmlAlignment.Visibility |= DrawPropertySegment.VisibilityFlags.ShowChainageText;
@@ -454,7 +454,7 @@ namespace Viewer.DrawCtl
 
         private void DrawPointExample()
         {
-            Loc rm = Loc.Instance;
+            Loc loc = Loc.Instance;
 
             // The sample is painted straight onto the tab surface and is redrawn on every checkbox
             // change and tab switch.
@@ -469,9 +469,9 @@ namespace Viewer.DrawCtl
             point.Geometry.Y     = tabPoints.Size.Height / 2;
             // Sample height printed when the height label is on.
             point.Geometry.Z     = 654.321;
-            ((XmlGeometry)point).Name = rm.GetString("chkPntName");
-            point.Code           = rm.GetString("chkPntCode");
-            point.Desc           = rm.GetString("chkPntDesc");
+            point.Name = loc.GetString("chkPntName");
+            point.Code           = loc.GetString("chkPntCode");
+            point.Desc           = loc.GetString("chkPntDesc");
 
             // The preview uses its own fresh settings object rather than m_Properties, so
             // redrawing never alters the settings being edited.
@@ -518,7 +518,7 @@ namespace Viewer.DrawCtl
             coordGeom.GeometryCollection.Add (line);
             coordGeom.GeometryCollection.Add (curve);
             alignment.CoordGeomCollection.Add(coordGeom);
-            ((XmlGeometry)alignment).Name = Loc.Instance.GetString("tsAlignment");
+            alignment.Name = Loc.Instance.GetString("tsAlignment");
 
             GraphicalSetting properties = new GraphicalSetting();
             properties.GeometryProperties.XmlAlignment = new DrawPropertySegment();
@@ -533,7 +533,7 @@ namespace Viewer.DrawCtl
 
         private void DrawAreaExample()
         {
-            Loc rm = Loc.Instance;
+            Loc loc = Loc.Instance;
 
             Graphics g = this.tabAreas.CreateGraphics();
 
@@ -573,7 +573,7 @@ namespace Viewer.DrawCtl
             coordGeom.GeometryCollection.Add(l3);
             
             XmlParcel parcel = new XmlParcel();
-            ((XmlGeometry)parcel).Name = rm.GetString("chkAreaName");
+            parcel.Name = loc.GetString("chkAreaName");
            
             parcel.CoordGeomCollection.Add(coordGeom);
 

@@ -385,7 +385,7 @@ namespace ZENLARIX.Controls
 					// gives i = 1 and 5/4 = 1.25, a difference of -0.25, which selects the enable
 					// button of row 1.
 					int i = buttonId / 4;
-					if ((i - Decimal.Parse(buttonId.ToString())/4) == 0)
+					if ((i - (decimal)buttonId/4) == 0)
 					{
 						// Visible
 						btn.ImageIndex = btn.ImageIndex == (int)ImageIndex.Hide ? (int)ImageIndex.Visible : (int)ImageIndex.Hide;
@@ -394,7 +394,7 @@ namespace ZENLARIX.Controls
 					}
 					else
 					{
-						if ((i - Decimal.Parse(buttonId.ToString())/4) == -1 * (decimal)0.25)
+						if ((i - (decimal)buttonId/4) == -0.25m)
 						{
 							// Enable
 							btn.ImageIndex = btn.ImageIndex == (int)ImageIndex.Disable ? (int)ImageIndex.Enable : (int)ImageIndex.Disable;
@@ -409,17 +409,17 @@ namespace ZENLARIX.Controls
                                 bool hasSelection = false;
 								int j = 0;
 								System.Windows.Forms.Button pressedBtn = null;
-								System.Collections.IEnumerator enum2 = panelList.Controls.GetEnumerator();
+								System.Collections.IEnumerator enumOthers = panelList.Controls.GetEnumerator();
 								// Walks four controls per row: the visible button is locked and
 								// shows only row i, then two steps land on that row's solo button.
-								while(enum2.MoveNext())
+								while(enumOthers.MoveNext())
 								{
-									System.Windows.Forms.Button btnAux = (System.Windows.Forms.Button)enum2.Current;
+									System.Windows.Forms.Button btnAux = (System.Windows.Forms.Button)enumOthers.Current;
 									btnAux.Enabled = false;
 									btnAux.ImageIndex = j != i ? (int)ImageIndex.Hide : (int)ImageIndex.Visible;
-									enum2.MoveNext();
-									enum2.MoveNext();
-									btnAux = (System.Windows.Forms.Button)enum2.Current;
+									enumOthers.MoveNext();
+									enumOthers.MoveNext();
+									btnAux = (System.Windows.Forms.Button)enumOthers.Current;
 
 									// A blue solo button means another solo is already active. In
 									// that case the stored states are not overwritten, so turning
@@ -437,7 +437,7 @@ namespace ZENLARIX.Controls
 										pressedBtn = btnAux;
 									}
 
-									enum2.MoveNext();
+									enumOthers.MoveNext();
 									j ++;
 								}
 								if(pressedBtn != null)
