@@ -112,14 +112,9 @@ namespace Tests
 			}
 			XmlFeature layers = XmlUtils.SearchFeature(((XmlAlignments)er.Parent).FeatureCollection, "RR Stringline Layers");
 			Assert.True(model.JobCollection[0].ModifiedCollection.Contains(layers));
-			string centrelines = "";
-			foreach (XmlFeature layer in layers.XmlFeatureCollection)
-			{
-				XmlProperty centreline = XmlUtils.SearchProperty(layer.XmlPropertyCollection, "Centreline");
-				if (centreline != null)
-					centrelines += centreline.Value + " ";
-			}
-			Assert.Contains("ER ", centrelines);
+			// ER's own layer names it, and no layer feature is added for another layer.
+			Assert.Equal("ER", XmlUtils.SearchProperty(XmlUtils.SearchFeature(layers.XmlFeatureCollection, "Kerb").XmlPropertyCollection, "Centreline").Value);
+			Assert.Null(XmlUtils.SearchFeature(layers.XmlFeatureCollection, "0"));
 		}
 
 		[Fact]

@@ -733,7 +733,9 @@ namespace Viewer.DrawCtl
                 if (alignment == null)
                     return;
 
-                foreach (Layer item in this.JobCollection[0].LayerCollection)
+                // The layer that holds the alignment, the one its Layers item shows checked.
+                Layer item = this.JobCollection[0].LayerCollection.GetLayerWithElement(alignment.Name);
+                if (item != null)
                 {
                     XmlAlignments alignments = alignment.Parent as XmlAlignments;
                     if (alignments != null)
@@ -753,7 +755,6 @@ namespace Viewer.DrawCtl
                                     layer.AddProperty(new XmlProperty("Centreline", alignment.Name));
 
                                 this.JobCollection[0].ModifiedCollection.Add(feature);
-                                break;
                             }
                         }
                     }
